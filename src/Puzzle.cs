@@ -10,7 +10,7 @@ using SimplyCode.SFML.Games.Saving;
 
 namespace Puzzler
 {
-    public class Puzzle : IPuzzle
+    public class Puzzle : IPuzzle, Drawable
     {
         protected PuzzlePiece[,] mPieces;
 

@@ -17,6 +17,7 @@ namespace Puzzler
             current.Dispose();
             existingWindow.SetMouseCursor(new Cursor(image.Pixels, image.Size, new Vector2u(0,0)));
             existingWindow.SetMouseCursorGrabbed(true);
+            ChangeClearColor(GraphicsConfig.CurrentClearColor);
         }
 
         public override void InitializeComponents()

@@ -36,7 +36,7 @@ namespace Puzzler.Graphics
             mGravity = gravity;
         }
 
-        public void AddFireworkExplosion(IEnumerable<FireworkConfig> explosions)
+        public void AddFireworkExplosion(params IEnumerable<FireworkConfig> explosions)
         {
 
             // The shared lock keeps additions from racing with Update over the same particle list.

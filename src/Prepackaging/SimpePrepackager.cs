@@ -10,7 +10,7 @@ namespace Puzzler.Prepackaging
     /// </summary>
     public class SimpePrepackager : IPrepackager
     {
-        private readonly string RelativeLocation = @"Resources\Textures\ImagePacks";
+        private readonly string RelativeLocation = "Resources/Textures/ImagePacks";
 
         public IEnumerable<PrepackagedCategory> Load()
         {

@@ -36,10 +36,10 @@ namespace Puzzler.Puzzlers
 
         public JigsawPuzzler(IGameResources resources, Shader shader)
         {
-            mUp = resources.GetTexture(@"JigsawPieces\Up.png");
-            mDown = resources.GetTexture(@"JigsawPieces\Down.png");
-            mLeft = resources.GetTexture(@"JigsawPieces\Left.png");
-            mRight = resources.GetTexture(@"JigsawPieces\Right.png");
+            mUp = resources.GetTexture("JigsawPieces/Up.png");
+            mDown = resources.GetTexture("JigsawPieces/Down.png");
+            mLeft = resources.GetTexture("JigsawPieces/Left.png");
+            mRight = resources.GetTexture("JigsawPieces/Right.png");
             mShaderToUse = shader;
         }
 
@@ -132,8 +132,8 @@ namespace Puzzler.Puzzlers
         }
 
         /// <summary>
-        /// Gives a piece random sides, then overrides each side facing an already assigned non-flat
-        /// neighbour with its opposite so tab meets blank.
+        /// Gives a piece random sides, then overrides each side facing an already assigned neighbour
+        /// with its opposite so tab meets blank.
         /// </summary>
         private void UpdateJigsawSides(PuzzlerOptions options, JigsawPiece[,] puzzle, uint x, uint y)
         {
@@ -170,7 +170,7 @@ namespace Puzzler.Puzzlers
             if (!isUpAxis && y - 1 >= 0)
             {
                 var upNeighbour = puzzle[x, y - 1];
-                if (upNeighbour.Down != JigsawType.Flat)
+                if (upNeighbour.Down != JigsawType.NotSet)
                 {
                     actualPiece.Up = negateType(upNeighbour.Down);
                 }
@@ -180,7 +180,7 @@ namespace Puzzler.Puzzlers
             if (!isBottom && y + 1 < puzzle.GetLength(1))
             {
                 var downNeighbour = puzzle[x, y + 1];
-                if (downNeighbour.Up != JigsawType.Flat)
+                if (downNeighbour.Up != JigsawType.NotSet)
                 {
                     actualPiece.Down = negateType(downNeighbour.Up);
                 }
@@ -190,7 +190,7 @@ namespace Puzzler.Puzzlers
             if (!isRightMost && x + 1 < puzzle.GetLength(0))
             {
                 var rightNeighbour = puzzle[x + 1, y];
-                if (rightNeighbour.Left != JigsawType.Flat)
+                if (rightNeighbour.Left != JigsawType.NotSet)
                 {
                     actualPiece.Right = negateType(rightNeighbour.Left);
                 }
@@ -200,7 +200,7 @@ namespace Puzzler.Puzzlers
             if (!isLeftMost && x - 1 >= 0)
             {
                 var leftNeighbour = puzzle[x - 1, y];
-                if (leftNeighbour.Right != JigsawType.Flat)
+                if (leftNeighbour.Right != JigsawType.NotSet)
                 {
                     actualPiece.Left = negateType(leftNeighbour.Right);
                 }

@@ -6,7 +6,6 @@ using SFML.System;
 using SFML.Window;
 using SimplyCode.SFML.Games;
 using SimplyCode.SFML.Games.Gui;
-using SimplyCode.SFML.Games.Scene.Extensions;
 using SimplyCode.SFML.Games.Scenes;
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Puzzler.Prepackaging;
-using Puzzler.Resources;
 using Puzzler.Scenes.Menus;
 using SFML.Graphics;
 using SFML.System;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Puzzler.Puzzlers;
-using Puzzler.Resources;
 using Puzzler.Scenes.Menus;
 using SFML.Graphics;
 using SFML.System;
@@ -98,7 +97,7 @@ namespace Puzzler.Scenes.SinglePlayer
             {
                 if (!saveFileManager.CanUnpack())
                 {
-                    var font = this.mResources.GetFont("Arial.TTF");
+                    var font = this.mResources.GetFont("ARIAL.TTF");
                     //there are no loads!  Quit.
                     MessageDialogWindow.Open(this.mParentWindow,
                         font,

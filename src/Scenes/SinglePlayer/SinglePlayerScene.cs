@@ -18,7 +18,6 @@ using Puzzler.Puzzlers;
 using SimplyCode.SFML.Games.Graphics;
 using SimplyCode.SFML.Games.Extensions;
 using System.Threading.Tasks;
-using Puzzler.Scenes.MainMenu;
 using SimplyCode.SFML.Games.CoreExtensions;
 using System.Linq;
 
@@ -76,7 +75,7 @@ namespace Puzzler.Scenes.SinglePlayer
             mPuzzleCompleteSound = resources.GetSound("risingVictory.ogg");
             mPuzzlePieceShader = resources.GetShader("vertex.vert", "glowFrag.frag");
 
-            var font = resources.GetFont("Arial.TTF");
+            var font = resources.GetFont("ARIAL.TTF");
             mPuzzlerFactory = new PuzzlerFactory(resources, mPuzzlePieceShader);
             mStatisticsDisplay = new StatisticsDisplayGui(mStatistics, font, Color.Black, Color.Black);
             mStatisticsDisplay.Position = new Vector2f(parentWindow.Size.X / 2 - 100, 200);
@@ -175,7 +174,7 @@ namespace Puzzler.Scenes.SinglePlayer
                 // after ResetPuzzle.
                 if (!pack.CanUnpack())
                 {
-                    var font = mResources.GetFont("Arial.TTF");
+                    var font = mResources.GetFont("ARIAL.TTF");
                     MessageDialogWindow.Open(mParentWindow, font, "No save information", "", MessageDialogButtons.Ok);
                     return;
                 }
