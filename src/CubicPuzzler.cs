@@ -55,7 +55,7 @@ namespace Puzzler
         {
             int puzzleWidth = options.WidthPieces;
             uint pieceWidth = (uint)(fullImage.Size.X / puzzleWidth);
-            uint pieceHeight = (uint)(fullImage.Size.Y / puzzleWidth); //square puzzles, one piece width is 1:1 ratio with height
+            uint pieceHeight = (uint)(fullImage.Size.Y / options.HeightPieces);
 
             var pixels = new Color[pieceWidth, pieceHeight];
 

@@ -258,8 +258,12 @@ namespace Puzzler.Behavior
                 }
             }
 
-            // Runs even after a snap, so a placed piece can still join a loose neighbour.
-            AttachPiecesOnDrop(puzzlePieceDragStopped, percentMargin);
+            // Only a piece left loose joins a neighbour: joining moves the dropped piece, which would
+            // take a placed piece out of its place.
+            else
+            {
+                AttachPiecesOnDrop(puzzlePieceDragStopped, percentMargin);
+            }
 
             // The count reaches zero only if every piece is counted once; a piece counted twice
             // would make it skip zero.

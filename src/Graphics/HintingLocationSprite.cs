@@ -82,8 +82,8 @@ namespace Puzzler.Graphics
             {
                 mStart = timeElapsed;
                 //Find a piece on which to show the hint
-                var centerX = mRandom.Next(0, mCurrentPuzzle.Columns-1);
-                var centerY = mRandom.Next(0, mCurrentPuzzle.Rows-1);
+                var centerX = mRandom.Next(0, mCurrentPuzzle.Columns);
+                var centerY = mRandom.Next(0, mCurrentPuzzle.Rows);
                 var pieceOnHint = mCurrentPuzzle[centerX, centerY];
                 mPieceLocation.Position = pieceOnHint.Position;
                 var hintX = centerX * pieceOnHint.GlobalLogicalBounds.Width - mDiamatarOfHintShape/2;
