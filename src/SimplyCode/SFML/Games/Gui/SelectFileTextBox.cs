@@ -63,14 +63,20 @@ namespace SimplyCode.SFML.Games.Gui
                 return;
             }
 
-            using var dialog = new System.Windows.Forms.OpenFileDialog
+            var dialog = new System.Windows.Forms.OpenFileDialog
             {
                 Filter = "Images|" + string.Join(";", mSupportedFormats.Select(f => "*." + f))
             };
+            // The game keeps the cursor in its window, which would keep the dialog from the mouse.
+            mWindow.SetMouseCursorGrabbed(false);
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 SelectedFile = dialog.FileName;
             }
+            dialog.Dispose();
+            // The closed dialog leaves the screen once its messages are handled.
+            System.Windows.Forms.Application.DoEvents();
+            mWindow.SetMouseCursorGrabbed(true);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace SimplyCode.SFML.Games.Gui
     {
         private static readonly Vector2f BoxSize = new Vector2f(400, 40);
 
-        private readonly Window mWindow;
+        protected readonly Window mWindow;
         private readonly RectangleShape mBox;
         private readonly Text mText;
         private bool mHasFocus;
