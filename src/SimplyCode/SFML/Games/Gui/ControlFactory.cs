@@ -13,7 +13,7 @@ namespace SimplyCode.SFML.Games.Gui
         /// <summary>
         /// The font file texts are written in.
         /// </summary>
-        public const string DefaultFontName = "ARIAL.TTF";
+        private const string DefaultFontName = "ARIAL.TTF";
 
         public static SpriteButton CreateSpriteButtonCentered(this Window window, IGameResources resources, string textureName, float y)
         {
