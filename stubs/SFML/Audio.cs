@@ -1,17 +1,9 @@
 // Stand-in for SFML.Net's Audio module (sound buffers and sounds) over CSFML 2.5.
 using System;
 using System.IO;
-using SFML.System;
 using static SFML.Native;
 
 namespace SFML.Audio;
-
-public enum SoundStatus
-{
-    Stopped,
-    Paused,
-    Playing
-}
 
 public class SoundBuffer : IDisposable
 {
@@ -25,52 +17,23 @@ public class SoundBuffer : IDisposable
 
     internal IntPtr CPointer => mCPtr;
 
-    public Time Duration => Time.FromMicroseconds(sfSoundBuffer_getDuration(mCPtr));
-
     public void Dispose() => Free(ref mCPtr, sfSoundBuffer_destroy);
 }
 
 public class Sound : IDisposable
 {
     private IntPtr mCPtr;
-    private SoundBuffer mBuffer;
 
-    public Sound()
+    public Sound(SoundBuffer buffer)
     {
         mCPtr = Check(sfSound_create(), "sound");
-    }
-
-    public Sound(SoundBuffer buffer) : this()
-    {
-        SoundBuffer = buffer;
-    }
-
-    public SoundBuffer SoundBuffer
-    {
-        get => mBuffer;
-        set
+        if (buffer != null)
         {
-            mBuffer = value;
-            if (value != null)
-            {
-                sfSound_setBuffer(mCPtr, value.CPointer);
-            }
+            sfSound_setBuffer(mCPtr, buffer.CPointer);
         }
     }
 
-    public SoundStatus Status => (SoundStatus)sfSound_getStatus(mCPtr);
-
-    public float Volume
-    {
-        get => sfSound_getVolume(mCPtr);
-        set => sfSound_setVolume(mCPtr, value);
-    }
-
     public void Play() => sfSound_play(mCPtr);
-
-    public void Pause() => sfSound_pause(mCPtr);
-
-    public void Stop() => sfSound_stop(mCPtr);
 
     public void Dispose() => Free(ref mCPtr, sfSound_destroy);
 }

@@ -15,15 +15,9 @@ public interface Drawable
 
 public interface RenderTarget
 {
-    Vector2u Size { get; }
-    View DefaultView { get; }
-    void Clear();
     void Clear(Color color);
     void Draw(Drawable drawable);
     void Draw(Drawable drawable, RenderStates states);
-    View GetView();
-    void SetView(View view);
-    Vector2f MapPixelToCoords(Vector2i point);
 }
 
 public class RenderWindow : SFML.Window.Window, RenderTarget
@@ -32,8 +26,6 @@ public class RenderWindow : SFML.Window.Window, RenderTarget
         : base(Check(sfRenderWindow_createUnicode(mode, ToUtf32(title), (uint)style, IntPtr.Zero), "window"))
     {
     }
-
-    public View DefaultView => new View(sfView_copy(sfRenderWindow_getDefaultView(CPointer)));
 
     public void Clear() => Clear(Color.Black);
 
@@ -74,29 +66,27 @@ public class RenderWindow : SFML.Window.Window, RenderTarget
 }
 
 /// <summary>sfBlendMode: colour and alpha factors and equations.</summary>
-public struct BlendMode
+internal struct BlendMode
 {
     private int mColorSrcFactor, mColorDstFactor, mColorEquation, mAlphaSrcFactor, mAlphaDstFactor, mAlphaEquation;
 
-    public static BlendMode Alpha => new BlendMode { mColorSrcFactor = 6, mColorDstFactor = 7, mAlphaSrcFactor = 1, mAlphaDstFactor = 7 };
+    internal static BlendMode Alpha => new BlendMode { mColorSrcFactor = 6, mColorDstFactor = 7, mAlphaSrcFactor = 1, mAlphaDstFactor = 7 };
 }
 
 public struct RenderStates
 {
-    public BlendMode BlendMode;
-    public Transform Transform;
-    public Texture Texture;
+    internal BlendMode BlendMode;
+    internal Transform Transform;
     public Shader Shader;
 
     public RenderStates(RenderStates copy)
     {
         BlendMode = copy.BlendMode;
         Transform = copy.Transform;
-        Texture = copy.Texture;
         Shader = copy.Shader;
     }
 
-    public static RenderStates Default => new RenderStates { BlendMode = BlendMode.Alpha, Transform = Transform.Identity };
+    internal static RenderStates Default => new RenderStates { BlendMode = BlendMode.Alpha, Transform = Transform.Identity };
 }
 
 /// <summary>A 3x3 affine matrix, row-major like sfTransform.</summary>
@@ -117,12 +107,12 @@ public struct Transform
         mA22 = 1;
     }
 
-    public static Transform Identity => new Transform(1, 0, 0, 0, 1, 0);
+    internal static Transform Identity => new Transform(1, 0, 0, 0, 1, 0);
 
     public Transform Translate(float x, float y) => Combine(new Transform(1, 0, x, 0, 1, y));
 
     /// <summary>Multiplies this (affine) transform by another one, applied first; stores and returns the result.</summary>
-    public Transform Combine(Transform o)
+    internal Transform Combine(Transform o)
     {
         Transform t = this;
         mA00 = t.mA00 * o.mA00 + t.mA01 * o.mA10;
@@ -133,8 +123,6 @@ public struct Transform
         mA12 = t.mA10 * o.mA02 + t.mA11 * o.mA12 + t.mA12;
         return this;
     }
-
-    public Vector2f TransformPoint(Vector2f p) => new Vector2f(mA00 * p.X + mA01 * p.Y + mA02, mA10 * p.X + mA11 * p.Y + mA12);
 }
 
 /// <summary>Position, rotation, scale and origin, kept here and pushed to the native object before it is used.</summary>
@@ -148,15 +136,6 @@ public abstract class Transformable : IDisposable
 
     private protected Transformable()
     {
-    }
-
-    private protected Transformable(Transformable copy)
-    {
-        mPosition = copy.mPosition;
-        mRotation = copy.mRotation;
-        mScale = copy.mScale;
-        mOrigin = copy.mOrigin;
-        mDirty = true;
     }
 
     public Vector2f Position
@@ -229,10 +208,6 @@ public struct Color
         A = a;
     }
 
-    public Color(Color color) : this(color.R, color.G, color.B, color.A)
-    {
-    }
-
     public static readonly Color Black = new Color(0, 0, 0);
     public static readonly Color White = new Color(255, 255, 255);
     public static readonly Color Red = new Color(255, 0, 0);
@@ -247,7 +222,6 @@ public struct Color
     public static bool operator !=(Color a, Color b) => !(a == b);
     public override bool Equals(object obj) => obj is Color c && c == this;
     public override int GetHashCode() => (R << 24) | (G << 16) | (B << 8) | A;
-    public override string ToString() => $"[Color] R({R}) G({G}) B({B}) A({A})";
 }
 
 public struct FloatRect
@@ -268,12 +242,6 @@ public struct FloatRect
     public bool Contains(float x, float y) =>
         x >= Math.Min(Left, Left + Width) && x < Math.Max(Left, Left + Width) &&
         y >= Math.Min(Top, Top + Height) && y < Math.Max(Top, Top + Height);
-
-    public bool Intersects(FloatRect o) =>
-        Math.Max(Math.Min(Left, Left + Width), Math.Min(o.Left, o.Left + o.Width)) <
-        Math.Min(Math.Max(Left, Left + Width), Math.Max(o.Left, o.Left + o.Width)) &&
-        Math.Max(Math.Min(Top, Top + Height), Math.Min(o.Top, o.Top + o.Height)) <
-        Math.Min(Math.Max(Top, Top + Height), Math.Max(o.Top, o.Top + o.Height));
 }
 
 public struct IntRect
@@ -282,14 +250,6 @@ public struct IntRect
     public int Top;
     public int Width;
     public int Height;
-
-    public IntRect(int left, int top, int width, int height)
-    {
-        Left = left;
-        Top = top;
-        Width = width;
-        Height = height;
-    }
 }
 
 public class Image : IDisposable
@@ -305,10 +265,6 @@ public class Image : IDisposable
     {
     }
 
-    public Image(uint width, uint height) : this(sfImage_create(width, height))
-    {
-    }
-
     public Image(uint width, uint height, Color color) : this(sfImage_createFromColor(width, height, color))
     {
     }
@@ -319,10 +275,6 @@ public class Image : IDisposable
 
     /// <summary>Makes an image from pixels[x, y]; the first dimension is the width.</summary>
     public Image(Color[,] pixels) : this(FromColors(pixels))
-    {
-    }
-
-    public Image(Image copy) : this(sfImage_copy(copy.mCPtr))
     {
     }
 
@@ -391,27 +343,11 @@ public class Texture : IDisposable
     {
     }
 
-    public Texture(uint width, uint height) : this(sfTexture_create(width, height))
-    {
-    }
-
-    public Texture(Texture copy) : this(sfTexture_copy(copy.mCPtr))
-    {
-    }
-
     internal IntPtr CPointer => mCPtr;
 
     public Vector2u Size => sfTexture_getSize(mCPtr);
 
-    public bool Smooth
-    {
-        get => sfTexture_isSmooth(mCPtr);
-        set => sfTexture_setSmooth(mCPtr, value);
-    }
-
     public Image CopyToImage() => new Image(sfTexture_copyToImage(mCPtr));
-
-    public void Update(Image image) => sfTexture_updateFromImage(mCPtr, image.CPointer, 0, 0);
 
     public void Dispose() => Free(ref mCPtr, sfTexture_destroy);
 
@@ -423,20 +359,10 @@ public class Sprite : Transformable, Drawable
     private IntPtr mCPtr;
     private Texture mTexture;
 
-    public Sprite()
+    public Sprite(Texture texture)
     {
         mCPtr = sfSprite_create();
-    }
-
-    public Sprite(Texture texture) : this()
-    {
         Texture = texture;
-    }
-
-    public Sprite(Sprite copy) : base(copy)
-    {
-        mCPtr = sfSprite_copy(copy.mCPtr);
-        mTexture = copy.mTexture;
     }
 
     public Texture Texture
@@ -463,8 +389,6 @@ public class Sprite : Transformable, Drawable
         get => sfSprite_getColor(mCPtr);
         set => sfSprite_setColor(mCPtr, value);
     }
-
-    public FloatRect GetLocalBounds() => sfSprite_getLocalBounds(mCPtr);
 
     public FloatRect GetGlobalBounds()
     {
@@ -499,7 +423,7 @@ public class Font : IDisposable
     {
     }
 
-    public Font(byte[] bytes)
+    private Font(byte[] bytes)
     {
         mMemory = Marshal.AllocHGlobal(bytes.Length);
         Marshal.Copy(bytes, 0, mMemory, bytes.Length);
@@ -524,23 +448,20 @@ public class Text : Transformable, Drawable
 {
     private IntPtr mCPtr;
     private string mString = "";
-    private Font mFont;
-
-    public Text()
-    {
-        mCPtr = sfText_create();
-        CharacterSize = 30;
-    }
 
     public Text(string text, Font font) : this(text, font, 30)
     {
     }
 
-    public Text(string text, Font font, uint characterSize) : this()
+    public Text(string text, Font font, uint characterSize)
     {
+        mCPtr = sfText_create();
         DisplayedString = text;
-        Font = font;
-        CharacterSize = characterSize;
+        if (font != null)
+        {
+            sfText_setFont(mCPtr, font.CPointer);
+        }
+        sfText_setCharacterSize(mCPtr, characterSize);
     }
 
     public string DisplayedString
@@ -551,25 +472,6 @@ public class Text : Transformable, Drawable
             mString = value ?? "";
             sfText_setUnicodeString(mCPtr, ToUtf32(mString));
         }
-    }
-
-    public Font Font
-    {
-        get => mFont;
-        set
-        {
-            mFont = value;
-            if (value != null)
-            {
-                sfText_setFont(mCPtr, value.CPointer);
-            }
-        }
-    }
-
-    public uint CharacterSize
-    {
-        get => sfText_getCharacterSize(mCPtr);
-        set => sfText_setCharacterSize(mCPtr, value);
     }
 
     public Color FillColor
@@ -583,14 +485,6 @@ public class Text : Transformable, Drawable
         get => sfText_getOutlineColor(mCPtr);
         set => sfText_setOutlineColor(mCPtr, value);
     }
-
-    public float OutlineThickness
-    {
-        get => sfText_getOutlineThickness(mCPtr);
-        set => sfText_setOutlineThickness(mCPtr, value);
-    }
-
-    public FloatRect GetLocalBounds() => sfText_getLocalBounds(mCPtr);
 
     public FloatRect GetGlobalBounds()
     {
@@ -630,16 +524,9 @@ public class Shader : IDisposable
     {
     }
 
-    public static bool IsAvailable => sfShader_isAvailable();
-
     internal IntPtr CPointer => mCPtr;
 
-    public static Shader FromString(string vertexSource, string geometrySource, string fragmentSource) =>
-        new Shader(sfShader_createFromMemory(vertexSource, geometrySource, fragmentSource));
-
     public void SetUniform(string name, Texture texture) => sfShader_setTextureUniform(mCPtr, name, texture.CPointer);
-
-    public void SetUniform(string name, float x) => sfShader_setFloatUniform(mCPtr, name, x);
 
     public void Dispose() => Free(ref mCPtr, sfShader_destroy);
 
@@ -694,9 +581,6 @@ public abstract class Shape : Transformable, Drawable
         }
     }
 
-    public FloatRect GetLocalBounds() =>
-        mCircle ? sfCircleShape_getLocalBounds(mCPtr) : sfRectangleShape_getLocalBounds(mCPtr);
-
     public FloatRect GetGlobalBounds()
     {
         Sync();
@@ -739,32 +623,16 @@ public class CircleShape : Shape
 
     public CircleShape(float radius, uint pointCount) : base(sfCircleShape_create(), true)
     {
-        Radius = radius;
+        sfCircleShape_setRadius(mCPtr, radius);
         sfCircleShape_setPointCount(mCPtr, (UIntPtr)pointCount);
-    }
-
-    public float Radius
-    {
-        get => sfCircleShape_getRadius(mCPtr);
-        set => sfCircleShape_setRadius(mCPtr, value);
     }
 }
 
 public class RectangleShape : Shape
 {
-    public RectangleShape() : this(new Vector2f(0, 0))
-    {
-    }
-
     public RectangleShape(Vector2f size) : base(sfRectangleShape_create(), false)
     {
-        Size = size;
-    }
-
-    public Vector2f Size
-    {
-        get => sfRectangleShape_getSize(mCPtr);
-        set => sfRectangleShape_setSize(mCPtr, value);
+        sfRectangleShape_setSize(mCPtr, size);
     }
 }
 
@@ -781,16 +649,6 @@ public class View : IDisposable
     {
     }
 
-    public View(FloatRect rectangle) : this(sfView_createFromRect(rectangle))
-    {
-    }
-
-    public View(Vector2f center, Vector2f size) : this(sfView_create())
-    {
-        Center = center;
-        Size = size;
-    }
-
     internal IntPtr CPointer => mCPtr;
 
     public Vector2f Center
@@ -803,18 +661,6 @@ public class View : IDisposable
     {
         get => sfView_getSize(mCPtr);
         set => sfView_setSize(mCPtr, value);
-    }
-
-    public float Rotation
-    {
-        get => sfView_getRotation(mCPtr);
-        set => sfView_setRotation(mCPtr, value);
-    }
-
-    public FloatRect Viewport
-    {
-        get => sfView_getViewport(mCPtr);
-        set => sfView_setViewport(mCPtr, value);
     }
 
     public void Move(Vector2f offset) => sfView_move(mCPtr, offset);

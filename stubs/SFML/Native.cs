@@ -14,11 +14,7 @@ internal struct NativeEvent
 {
     [FieldOffset(0)] public int Type;
     [FieldOffset(4)] public int I4;
-    [FieldOffset(8)] public int I8;
     [FieldOffset(8)] public float F8;
-    [FieldOffset(12)] public int I12;
-    [FieldOffset(16)] public int I16;
-    [FieldOffset(20)] public int I20;
 }
 
 /// <summary>sfRenderStates: sfBlendMode, sfTransform, const sfTexture*, const sfShader*.</summary>
@@ -33,7 +29,7 @@ internal struct NativeRenderStates
     {
         BlendMode = states.BlendMode;
         Transform = states.Transform;
-        Texture = states.Texture != null ? states.Texture.CPointer : IntPtr.Zero;
+        Texture = IntPtr.Zero;
         Shader = states.Shader != null ? states.Shader.CPointer : IntPtr.Zero;
     }
 }
@@ -95,7 +91,6 @@ internal static class Native
     [DllImport(G, CallingConvention = C)] public static extern void sfRenderWindow_clear(IntPtr window, Color color);
     [DllImport(G, CallingConvention = C)] public static extern void sfRenderWindow_setView(IntPtr window, IntPtr view);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfRenderWindow_getView(IntPtr window);
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfRenderWindow_getDefaultView(IntPtr window);
     [DllImport(G, CallingConvention = C)] public static extern Vector2f sfRenderWindow_mapPixelToCoords(IntPtr window, Vector2i point, IntPtr view);
     [DllImport(G, CallingConvention = C)] public static extern void sfRenderWindow_drawSprite(IntPtr window, IntPtr sprite, ref NativeRenderStates states);
     [DllImport(G, CallingConvention = C)] public static extern void sfRenderWindow_drawText(IntPtr window, IntPtr text, ref NativeRenderStates states);
@@ -104,11 +99,9 @@ internal static class Native
     [DllImport(G, CallingConvention = C)] public static extern Vector2i sfMouse_getPositionRenderWindow(IntPtr window);
 
     // Image
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfImage_create(uint width, uint height);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfImage_createFromColor(uint width, uint height, Color color);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfImage_createFromPixels(uint width, uint height, byte[] pixels);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfImage_createFromMemory(byte[] data, UIntPtr size);
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfImage_copy(IntPtr image);
     [DllImport(G, CallingConvention = C)] public static extern void sfImage_destroy(IntPtr image);
     [DllImport(G, CallingConvention = C)] public static extern bool sfImage_saveToFile(IntPtr image, string filename);
     [DllImport(G, CallingConvention = C)] public static extern Vector2u sfImage_getSize(IntPtr image);
@@ -117,20 +110,14 @@ internal static class Native
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfImage_getPixelsPtr(IntPtr image);
 
     // Texture
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfTexture_create(uint width, uint height);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfTexture_createFromMemory(byte[] data, UIntPtr size, IntPtr area);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfTexture_createFromImage(IntPtr image, IntPtr area);
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfTexture_copy(IntPtr texture);
     [DllImport(G, CallingConvention = C)] public static extern void sfTexture_destroy(IntPtr texture);
     [DllImport(G, CallingConvention = C)] public static extern Vector2u sfTexture_getSize(IntPtr texture);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfTexture_copyToImage(IntPtr texture);
-    [DllImport(G, CallingConvention = C)] public static extern void sfTexture_updateFromImage(IntPtr texture, IntPtr image, uint x, uint y);
-    [DllImport(G, CallingConvention = C)] public static extern void sfTexture_setSmooth(IntPtr texture, bool smooth);
-    [DllImport(G, CallingConvention = C)] public static extern bool sfTexture_isSmooth(IntPtr texture);
 
     // Sprite
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfSprite_create();
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfSprite_copy(IntPtr sprite);
     [DllImport(G, CallingConvention = C)] public static extern void sfSprite_destroy(IntPtr sprite);
     [DllImport(G, CallingConvention = C)] public static extern void sfSprite_setPosition(IntPtr sprite, Vector2f position);
     [DllImport(G, CallingConvention = C)] public static extern void sfSprite_setRotation(IntPtr sprite, float angle);
@@ -141,7 +128,6 @@ internal static class Native
     [DllImport(G, CallingConvention = C)] public static extern IntRect sfSprite_getTextureRect(IntPtr sprite);
     [DllImport(G, CallingConvention = C)] public static extern void sfSprite_setColor(IntPtr sprite, Color color);
     [DllImport(G, CallingConvention = C)] public static extern Color sfSprite_getColor(IntPtr sprite);
-    [DllImport(G, CallingConvention = C)] public static extern FloatRect sfSprite_getLocalBounds(IntPtr sprite);
     [DllImport(G, CallingConvention = C)] public static extern FloatRect sfSprite_getGlobalBounds(IntPtr sprite);
 
     // Font and Text
@@ -156,22 +142,16 @@ internal static class Native
     [DllImport(G, CallingConvention = C)] public static extern void sfText_setUnicodeString(IntPtr text, uint[] value);
     [DllImport(G, CallingConvention = C)] public static extern void sfText_setFont(IntPtr text, IntPtr font);
     [DllImport(G, CallingConvention = C)] public static extern void sfText_setCharacterSize(IntPtr text, uint size);
-    [DllImport(G, CallingConvention = C)] public static extern uint sfText_getCharacterSize(IntPtr text);
     [DllImport(G, CallingConvention = C)] public static extern void sfText_setFillColor(IntPtr text, Color color);
     [DllImport(G, CallingConvention = C)] public static extern Color sfText_getFillColor(IntPtr text);
     [DllImport(G, CallingConvention = C)] public static extern void sfText_setOutlineColor(IntPtr text, Color color);
     [DllImport(G, CallingConvention = C)] public static extern Color sfText_getOutlineColor(IntPtr text);
-    [DllImport(G, CallingConvention = C)] public static extern void sfText_setOutlineThickness(IntPtr text, float thickness);
-    [DllImport(G, CallingConvention = C)] public static extern float sfText_getOutlineThickness(IntPtr text);
-    [DllImport(G, CallingConvention = C)] public static extern FloatRect sfText_getLocalBounds(IntPtr text);
     [DllImport(G, CallingConvention = C)] public static extern FloatRect sfText_getGlobalBounds(IntPtr text);
 
     // Shader
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfShader_createFromMemory(string vertex, string geometry, string fragment);
     [DllImport(G, CallingConvention = C)] public static extern void sfShader_destroy(IntPtr shader);
-    [DllImport(G, CallingConvention = C)] public static extern void sfShader_setFloatUniform(IntPtr shader, string name, float x);
     [DllImport(G, CallingConvention = C)] public static extern void sfShader_setTextureUniform(IntPtr shader, string name, IntPtr texture);
-    [DllImport(G, CallingConvention = C)] public static extern bool sfShader_isAvailable();
 
     // CircleShape
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfCircleShape_create();
@@ -184,9 +164,7 @@ internal static class Native
     [DllImport(G, CallingConvention = C)] public static extern void sfCircleShape_setOutlineColor(IntPtr shape, Color color);
     [DllImport(G, CallingConvention = C)] public static extern void sfCircleShape_setOutlineThickness(IntPtr shape, float thickness);
     [DllImport(G, CallingConvention = C)] public static extern void sfCircleShape_setRadius(IntPtr shape, float radius);
-    [DllImport(G, CallingConvention = C)] public static extern float sfCircleShape_getRadius(IntPtr shape);
     [DllImport(G, CallingConvention = C)] public static extern void sfCircleShape_setPointCount(IntPtr shape, UIntPtr count);
-    [DllImport(G, CallingConvention = C)] public static extern FloatRect sfCircleShape_getLocalBounds(IntPtr shape);
     [DllImport(G, CallingConvention = C)] public static extern FloatRect sfCircleShape_getGlobalBounds(IntPtr shape);
 
     // RectangleShape
@@ -200,37 +178,23 @@ internal static class Native
     [DllImport(G, CallingConvention = C)] public static extern void sfRectangleShape_setOutlineColor(IntPtr shape, Color color);
     [DllImport(G, CallingConvention = C)] public static extern void sfRectangleShape_setOutlineThickness(IntPtr shape, float thickness);
     [DllImport(G, CallingConvention = C)] public static extern void sfRectangleShape_setSize(IntPtr shape, Vector2f size);
-    [DllImport(G, CallingConvention = C)] public static extern Vector2f sfRectangleShape_getSize(IntPtr shape);
-    [DllImport(G, CallingConvention = C)] public static extern FloatRect sfRectangleShape_getLocalBounds(IntPtr shape);
     [DllImport(G, CallingConvention = C)] public static extern FloatRect sfRectangleShape_getGlobalBounds(IntPtr shape);
 
     // View
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfView_create();
-    [DllImport(G, CallingConvention = C)] public static extern IntPtr sfView_createFromRect(FloatRect rectangle);
     [DllImport(G, CallingConvention = C)] public static extern IntPtr sfView_copy(IntPtr view);
     [DllImport(G, CallingConvention = C)] public static extern void sfView_destroy(IntPtr view);
     [DllImport(G, CallingConvention = C)] public static extern void sfView_setCenter(IntPtr view, Vector2f center);
     [DllImport(G, CallingConvention = C)] public static extern void sfView_setSize(IntPtr view, Vector2f size);
-    [DllImport(G, CallingConvention = C)] public static extern void sfView_setRotation(IntPtr view, float angle);
-    [DllImport(G, CallingConvention = C)] public static extern void sfView_setViewport(IntPtr view, FloatRect viewport);
     [DllImport(G, CallingConvention = C)] public static extern Vector2f sfView_getCenter(IntPtr view);
     [DllImport(G, CallingConvention = C)] public static extern Vector2f sfView_getSize(IntPtr view);
-    [DllImport(G, CallingConvention = C)] public static extern float sfView_getRotation(IntPtr view);
-    [DllImport(G, CallingConvention = C)] public static extern FloatRect sfView_getViewport(IntPtr view);
     [DllImport(G, CallingConvention = C)] public static extern void sfView_move(IntPtr view, Vector2f offset);
     [DllImport(G, CallingConvention = C)] public static extern void sfView_zoom(IntPtr view, float factor);
 
-    // Audio (sfTime is a struct holding one sfInt64 of microseconds)
+    // Audio
     [DllImport(A, CallingConvention = C)] public static extern IntPtr sfSoundBuffer_createFromMemory(byte[] data, UIntPtr size);
     [DllImport(A, CallingConvention = C)] public static extern void sfSoundBuffer_destroy(IntPtr buffer);
-    [DllImport(A, CallingConvention = C)] public static extern long sfSoundBuffer_getDuration(IntPtr buffer);
     [DllImport(A, CallingConvention = C)] public static extern IntPtr sfSound_create();
     [DllImport(A, CallingConvention = C)] public static extern void sfSound_destroy(IntPtr sound);
     [DllImport(A, CallingConvention = C)] public static extern void sfSound_play(IntPtr sound);
-    [DllImport(A, CallingConvention = C)] public static extern void sfSound_pause(IntPtr sound);
-    [DllImport(A, CallingConvention = C)] public static extern void sfSound_stop(IntPtr sound);
     [DllImport(A, CallingConvention = C)] public static extern void sfSound_setBuffer(IntPtr sound, IntPtr buffer);
-    [DllImport(A, CallingConvention = C)] public static extern int sfSound_getStatus(IntPtr sound);
-    [DllImport(A, CallingConvention = C)] public static extern void sfSound_setVolume(IntPtr sound, float volume);
-    [DllImport(A, CallingConvention = C)] public static extern float sfSound_getVolume(IntPtr sound);
 }

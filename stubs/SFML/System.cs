@@ -16,13 +16,9 @@ public struct Vector2f
 
     public static Vector2f operator +(Vector2f a, Vector2f b) => new Vector2f(a.X + b.X, a.Y + b.Y);
     public static Vector2f operator -(Vector2f a, Vector2f b) => new Vector2f(a.X - b.X, a.Y - b.Y);
-    public static Vector2f operator -(Vector2f v) => new Vector2f(-v.X, -v.Y);
     public static Vector2f operator *(Vector2f v, float f) => new Vector2f(v.X * f, v.Y * f);
-    public static Vector2f operator *(float f, Vector2f v) => new Vector2f(v.X * f, v.Y * f);
     public static Vector2f operator /(Vector2f v, float f) => new Vector2f(v.X / f, v.Y / f);
-    public static bool operator ==(Vector2f a, Vector2f b) => a.X == b.X && a.Y == b.Y;
-    public static bool operator !=(Vector2f a, Vector2f b) => !(a == b);
-    public override bool Equals(object obj) => obj is Vector2f v && v == this;
+    public override bool Equals(object obj) => obj is Vector2f v && v.X == X && v.Y == Y;
     public override int GetHashCode() => X.GetHashCode() ^ (Y.GetHashCode() * 397);
 }
 
@@ -37,12 +33,7 @@ public struct Vector2i
         Y = y;
     }
 
-    public static Vector2i operator +(Vector2i a, Vector2i b) => new Vector2i(a.X + b.X, a.Y + b.Y);
     public static Vector2i operator -(Vector2i a, Vector2i b) => new Vector2i(a.X - b.X, a.Y - b.Y);
-    public static bool operator ==(Vector2i a, Vector2i b) => a.X == b.X && a.Y == b.Y;
-    public static bool operator !=(Vector2i a, Vector2i b) => !(a == b);
-    public override bool Equals(object obj) => obj is Vector2i v && v == this;
-    public override int GetHashCode() => X ^ (Y * 397);
 }
 
 public struct Vector2u
@@ -55,11 +46,6 @@ public struct Vector2u
         X = x;
         Y = y;
     }
-
-    public static bool operator ==(Vector2u a, Vector2u b) => a.X == b.X && a.Y == b.Y;
-    public static bool operator !=(Vector2u a, Vector2u b) => !(a == b);
-    public override bool Equals(object obj) => obj is Vector2u v && v == this;
-    public override int GetHashCode() => (int)(X ^ (Y * 397));
 }
 
 /// <summary>A span of time, kept in microseconds like sfTime.</summary>
@@ -75,7 +61,7 @@ public struct Time
     public static Time Zero => default;
     public static Time FromSeconds(float seconds) => new Time((long)(seconds * 1000000.0));
     public static Time FromMilliseconds(int milliseconds) => new Time(milliseconds * 1000L);
-    public static Time FromMicroseconds(long microseconds) => new Time(microseconds);
+    internal static Time FromMicroseconds(long microseconds) => new Time(microseconds);
 
     public float AsSeconds() => mMicroseconds / 1000000f;
     public int AsMilliseconds() => (int)(mMicroseconds / 1000);
@@ -97,7 +83,7 @@ public class Clock
 {
     private readonly Stopwatch mWatch = Stopwatch.StartNew();
 
-    public Time ElapsedTime => Time.FromMicroseconds((long)(mWatch.ElapsedTicks * (1000000.0 / Stopwatch.Frequency)));
+    private Time ElapsedTime => Time.FromMicroseconds((long)(mWatch.ElapsedTicks * (1000000.0 / Stopwatch.Frequency)));
 
     public Time Restart()
     {

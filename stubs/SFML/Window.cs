@@ -45,14 +45,10 @@ public class Window : IDisposable
     internal IntPtr CPointer => mCPtr;
 
     public event EventHandler Closed;
-    public event EventHandler<SizeEventArgs> Resized;
     public event EventHandler<KeyEventArgs> KeyPressed;
     public event EventHandler<KeyEventArgs> KeyReleased;
     public event EventHandler<TextEventArgs> TextEntered;
     public event EventHandler<MouseWheelScrollEventArgs> MouseWheelScrolled;
-    public event EventHandler<MouseButtonEventArgs> MouseButtonPressed;
-    public event EventHandler<MouseButtonEventArgs> MouseButtonReleased;
-    public event EventHandler<MouseMoveEventArgs> MouseMoved;
 
     public Vector2u Size => sfRenderWindow_getSize(mCPtr);
 
@@ -80,33 +76,16 @@ public class Window : IDisposable
                 case 0:
                     Closed?.Invoke(this, EventArgs.Empty);
                     break;
-                case 1:
-                    Resized?.Invoke(this, new SizeEventArgs { Width = (uint)e.I4, Height = (uint)e.I8 });
-                    break;
                 case 4:
                     TextEntered?.Invoke(this, new TextEventArgs { Unicode = ToText(e.I4) });
                     break;
                 case 5:
                 case 6:
-                    var key = new KeyEventArgs
-                    {
-                        Code = (Keyboard.Key)e.I4, Alt = e.I8 != 0, Control = e.I12 != 0, Shift = e.I16 != 0, System = e.I20 != 0
-                    };
+                    var key = new KeyEventArgs { Code = (Keyboard.Key)e.I4 };
                     (e.Type == 5 ? KeyPressed : KeyReleased)?.Invoke(this, key);
                     break;
                 case 8:
-                    MouseWheelScrolled?.Invoke(this, new MouseWheelScrollEventArgs
-                    {
-                        Wheel = (Mouse.Wheel)e.I4, Delta = e.F8, X = e.I12, Y = e.I16
-                    });
-                    break;
-                case 9:
-                case 10:
-                    var button = new MouseButtonEventArgs { Button = (Mouse.Button)e.I4, X = e.I8, Y = e.I12 };
-                    (e.Type == 9 ? MouseButtonPressed : MouseButtonReleased)?.Invoke(this, button);
-                    break;
-                case 11:
-                    MouseMoved?.Invoke(this, new MouseMoveEventArgs { X = e.I4, Y = e.I8 });
+                    MouseWheelScrolled?.Invoke(this, new MouseWheelScrollEventArgs { Delta = e.F8 });
                     break;
             }
         }
@@ -124,10 +103,6 @@ public class Window : IDisposable
 public class KeyEventArgs : EventArgs
 {
     public Keyboard.Key Code;
-    public bool Alt;
-    public bool Control;
-    public bool Shift;
-    public bool System;
 }
 
 public class TextEventArgs : EventArgs
@@ -137,29 +112,7 @@ public class TextEventArgs : EventArgs
 
 public class MouseWheelScrollEventArgs : EventArgs
 {
-    public Mouse.Wheel Wheel;
     public float Delta;
-    public int X;
-    public int Y;
-}
-
-public class MouseButtonEventArgs : EventArgs
-{
-    public Mouse.Button Button;
-    public int X;
-    public int Y;
-}
-
-public class MouseMoveEventArgs : EventArgs
-{
-    public int X;
-    public int Y;
-}
-
-public class SizeEventArgs : EventArgs
-{
-    public uint Width;
-    public uint Height;
 }
 
 public static class Mouse
@@ -171,12 +124,6 @@ public static class Mouse
         Middle,
         XButton1,
         XButton2
-    }
-
-    public enum Wheel
-    {
-        VerticalWheel,
-        HorizontalWheel
     }
 
     public static Vector2i GetPosition(Window relativeTo) => sfMouse_getPositionRenderWindow(relativeTo.CPointer);
