@@ -3,37 +3,38 @@ using System;
 using System.IO;
 using static SFML.Native;
 
-namespace SFML.Audio;
-
-public class SoundBuffer : IDisposable
+namespace SFML.Audio
 {
-    private IntPtr mCPtr;
-
-    public SoundBuffer(string filename)
+    public class SoundBuffer : IDisposable
     {
-        byte[] data = File.ReadAllBytes(filename);
-        mCPtr = Check(sfSoundBuffer_createFromMemory(data, (UIntPtr)data.Length), filename);
-    }
+        private IntPtr mCPtr;
 
-    internal IntPtr CPointer => mCPtr;
-
-    public void Dispose() => Free(ref mCPtr, sfSoundBuffer_destroy);
-}
-
-public class Sound : IDisposable
-{
-    private IntPtr mCPtr;
-
-    public Sound(SoundBuffer buffer)
-    {
-        mCPtr = Check(sfSound_create(), "sound");
-        if (buffer != null)
+        public SoundBuffer(string filename)
         {
-            sfSound_setBuffer(mCPtr, buffer.CPointer);
+            byte[] data = File.ReadAllBytes(filename);
+            mCPtr = Check(sfSoundBuffer_createFromMemory(data, (UIntPtr)data.Length), filename);
         }
+
+        internal IntPtr CPointer => mCPtr;
+
+        public void Dispose() => Free(ref mCPtr, sfSoundBuffer_destroy);
     }
 
-    public void Play() => sfSound_play(mCPtr);
+    public class Sound : IDisposable
+    {
+        private IntPtr mCPtr;
 
-    public void Dispose() => Free(ref mCPtr, sfSound_destroy);
+        public Sound(SoundBuffer buffer)
+        {
+            mCPtr = Check(sfSound_create(), "sound");
+            if (buffer != null)
+            {
+                sfSound_setBuffer(mCPtr, buffer.CPointer);
+            }
+        }
+
+        public void Play() => sfSound_play(mCPtr);
+
+        public void Dispose() => Free(ref mCPtr, sfSound_destroy);
+    }
 }
