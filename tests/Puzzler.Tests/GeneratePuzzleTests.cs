@@ -5,9 +5,6 @@ using Puzzler.Scenes.SinglePlayer;
 using SFML.Graphics;
 using SFML.System;
 using SFML.Window;
-using SimplyCode.SFML.Games;
-using SimplyCode.SFML.Games.Gui;
-using SimplyCode.SFML.Games.Scenes;
 using Xunit;
 
 namespace Puzzler.Tests
@@ -18,7 +15,6 @@ namespace Puzzler.Tests
         private const string PictureFile = "generate.png";
 
         private readonly RenderWindow mWindow = new RenderWindow(new VideoMode(1200, 800), Title, Styles.None);
-        private readonly FileGameResources mResources = new FileGameResources("Resources");
 
         /// <summary>
         /// Menu, select-puzzle screen, generate screen (typed picture, type, Normal 25 x 20, Play),
@@ -38,25 +34,7 @@ namespace Puzzler.Tests
             game.InitializeComponents();
             game.RunFrame();
             var input = new DesktopInput(Title, game.RunFrame);
-            input.Click(new Vector2f(140, 60));
-            input.Click(new Vector2f(140, 60));
-            Assert.IsType<GeneratePuzzleScene>(game.CurrentScene);
-
-            Vector2f playPosition;
-            using (var centredPlay = mWindow.CreateTextCentered(mResources, "Play", 100))
-            {
-                playPosition = centredPlay.Position;
-            }
-
-            input.Click(playPosition + new Vector2f(100, 120));
-            input.Type(PictureFile);
-            if (type == PuzzleGeneratorType.Cubic)
-            {
-                input.Click(CentreOf("Cubic", playPosition + new Vector2f(-50, 200)));
-            }
-
-            input.Click(CentreOf("Normal (500)", playPosition + new Vector2f(0, 400)));
-            input.Click(CentreOf("Play", playPosition + new Vector2f(-50, 0)));
+            game.Generate(input, PictureFile, type, "Normal (500)", 2);
             Assert.IsType<SinglePlayerScene>(game.CurrentScene);
 
             PauseSceneState paused = null;
@@ -85,13 +63,6 @@ namespace Puzzler.Tests
             File.Delete(PictureFile);
             mWindow.Close();
             mWindow.Dispose();
-        }
-
-        private Vector2f CentreOf(string label, Vector2f position)
-        {
-            using var text = new Text(label, mResources.GetFont("ARIAL.TTF")) { Position = position };
-            var bounds = text.GetGlobalBounds();
-            return new Vector2f(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
         }
     }
 }

@@ -1,8 +1,12 @@
 using System;
 using System.IO;
-using Puzzler.Behavior;
+using System.Linq;
+using Puzzler.Puzzlers;
+using Puzzler.Scenes;
+using Puzzler.Scenes.SinglePlayer;
 using SFML.Graphics;
 using SFML.System;
+using SFML.Window;
 using SimplyCode.SFML.Games.Saving;
 using Xunit;
 
@@ -10,64 +14,82 @@ namespace Puzzler.Tests
 {
     public class SaveLoadTests : IDisposable
     {
-        private readonly PuzzleTable mTable = new PuzzleTable("puzzler-test-save");
+        private const string Title = "puzzler-test-save";
+        private const string PictureFile = "save.png";
+
+        private static readonly Vector2f PauseButton = new Vector2f(190, 20);
+        private static readonly Vector2f ContinueButton = new Vector2f(600, 190);
+        private static readonly Vector2f PieceCentre = new Vector2f(200, 50);
+
+        private readonly RenderWindow mWindow = new RenderWindow(new VideoMode(1200, 800), Title, Styles.None);
 
         /// <summary>
-        /// Saved as PauseGameScene saves, loaded as SinglePlayerScene loads.
+        /// A DEBUG cubic puzzle over a 1200 x 300 picture (guide at the top, pieces 400 x 100) with
+        /// one piece placed and two joined; Pause, Save, Exit, then Play, Load saved and Pause again.
         /// </summary>
         [Fact]
-        public void ASavedPuzzleLoadsWithItsPlacesPlacedPiecesAndGroups()
+        public void LoadSavedBringsBackTheSavedPuzzleWithItsPlacedPieceAndGroup()
         {
             File.Delete(BinaryFileSaveLoadArrange.SaveFileName);
             Assert.False(BinaryFileSaveLoadArrange.Begin().CanUnpack());
-
-            mTable.Frame();
-            mTable.DragTo(mTable[2, 2], PuzzleTable.PlaceOf(2, 2) + new Vector2f(15, -10));
-            mTable.DragTo(mTable[0, 0], mTable[1, 0].Position + new Vector2f(-190, -8));
-            var saved = mTable.Puzzle;
-            using var guideTexture = new Texture(mTable.Picture);
-            var guide = new Sprite(guideTexture) { Position = new Vector2f(3, 4) };
-            BinaryFileSaveLoadArrange.Begin()
-                .Save(saved, "puzzle")
-                .Save(new SpriteEntitySerializationAdapter { Sprite = guide }, "transparentImage")
-                .Pack();
-
-            using (var pack = BinaryFileSaveLoadArrange.Begin())
+            using (var picture = new Image(1200, 300, Color.Green))
             {
-                Assert.True(pack.CanUnpack());
-                using var unpacked = pack
-                    .Load<DraggablePuzzle>("puzzle", new object[] { mTable.Window, mTable.Shader })
-                    .Load<SpriteEntitySerializationAdapter>("transparentImage").Unpack();
-                mTable.Join(unpacked.Get<IDraggablePuzzle>("puzzle"));
-                var loadedGuide = unpacked.Get<SpriteEntitySerializationAdapter>("transparentImage").Sprite;
-                Assert.Equal(guide.GetGlobalBounds(), loadedGuide.GetGlobalBounds());
+                picture.SaveToFile(PictureFile);
             }
 
-            var loaded = mTable.Puzzle.CurrentPuzzle;
-            Assert.Equal(3, loaded.Columns);
-            Assert.Equal(3, loaded.Rows);
-            for (var column = 0; column < 3; column++)
+            var game = new TestPuzzleGame(mWindow);
+            game.InitializeComponents();
+            game.RunFrame();
+            var input = new DesktopInput(Title, game.RunFrame);
+            game.Generate(input, PictureFile, PuzzleGeneratorType.Cubic, "DEBUG (9)", 0);
+            PauseSceneState paused = null;
+            game.CurrentScene.OnSceneChangeRequest += state => paused = state as PauseSceneState ?? paused;
+            input.Click(PauseButton);
+            input.Click(ContinueButton);
+            var saved = paused.CurrentPuzzle.CurrentPuzzle;
+            var guide = paused.TransparentImage.GetGlobalBounds();
+
+            // Out of the random scatter into the band below the guide: piece (i, j) in cell (2 - i, 2 - j).
+            foreach (var piece in saved)
             {
-                for (var row = 0; row < 3; row++)
-                {
-                    Assert.Equal(saved.CurrentPuzzle[column, row].Position.AsTuple(), loaded[column, row].Position.AsTuple());
-                }
+                piece.Position = new Vector2f((2 - piece.Index % 3) * 400, 300 + (2 - piece.Index / 3) * 100);
+                piece.GlobalLogicalBounds.X = piece.Position.X;
+                piece.GlobalLogicalBounds.Y = piece.Position.Y;
             }
 
-            saved.Dispose();
+            input.Drag(saved[2, 2].Position + PieceCentre, new Vector2f(815, 190) + PieceCentre);
+            input.Drag(saved[0, 0].Position + PieceCentre, saved[1, 0].Position + new Vector2f(-390, -8) + PieceCentre);
+            var places = saved.Select(piece => piece.Position.AsTuple()).ToList();
 
-            mTable.Frame();
-            Assert.False(mTable.Puzzle.IsAbovePiece(new Vector2i(500, 250)));
-            Assert.True(mTable.Puzzle.IsAbovePiece(new Vector2i(300, 550)));
-            mTable.DragTo(loaded[1, 0], loaded[1, 0].Position + new Vector2f(0, -250));
-            Assert.Equal((200f, 250f), loaded[1, 0].Position.AsTuple());
-            Assert.Equal((0f, 250f), loaded[0, 0].Position.AsTuple());
+            input.Click(PauseButton);
+            input.Click(new Vector2f(600, 340));
+            Assert.True(BinaryFileSaveLoadArrange.Begin().CanUnpack());
+            input.Click(new Vector2f(600, 490));
+            Assert.IsType<MainMenuScene>(game.CurrentScene);
+            input.Click(new Vector2f(140, 60));
+            input.Click(new Vector2f(140, 280));
+            Assert.IsType<SinglePlayerScene>(game.CurrentScene);
+            input.Click(PauseButton);
+
+            var loaded = paused.CurrentPuzzle;
+            Assert.NotSame(saved, loaded.CurrentPuzzle);
+            Assert.Equal(places, loaded.CurrentPuzzle.Select(piece => piece.Position.AsTuple()));
+            Assert.Equal(guide, paused.TransparentImage.GetGlobalBounds());
+            Assert.False(loaded.IsAbovePiece(new Vector2i(1000, 250)));
+            Assert.True(loaded.IsAbovePiece(new Vector2i(600, 550)));
+
+            input.Click(ContinueButton);
+            input.Drag(new Vector2f(600, 550), new Vector2f(600, 300));
+            Assert.Equal((400f, 250f), loaded.CurrentPuzzle[1, 0].Position.AsTuple());
+            Assert.Equal((0f, 250f), loaded.CurrentPuzzle[0, 0].Position.AsTuple());
         }
 
         public void Dispose()
         {
             File.Delete(BinaryFileSaveLoadArrange.SaveFileName);
-            mTable.Dispose();
+            File.Delete(PictureFile);
+            mWindow.Close();
+            mWindow.Dispose();
         }
     }
 }
