@@ -257,11 +257,10 @@ namespace Puzzler.Behavior
                     }
                 }
             }
-
-            // Only a piece left loose joins a neighbour: joining moves the dropped piece, which would
-            // take a placed piece out of its place.
             else
             {
+                // Only a piece left loose joins a neighbour: joining moves the dropped piece, which
+                // would take a placed piece out of its place.
                 AttachPiecesOnDrop(puzzlePieceDragStopped, percentMargin);
             }
 
