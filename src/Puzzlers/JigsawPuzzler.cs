@@ -62,7 +62,7 @@ namespace Puzzler.Puzzlers
                 originalImage.Dispose();
                 originalImage = resizedImage;
             }
-            else if (options.TotalPieces > 3999)
+            else if (options.TotalPieces >= 3999)
             {
                 var newWidth = (float)originalImage.Size.X * 4.5f;
                 var newHeight = (float)originalImage.Size.Y * 4.5f;
@@ -291,7 +291,7 @@ namespace Puzzler.Puzzlers
                 Console.WriteLine($"Up In {arrayX} {arrayY}");
                 var xPixel = 0;
                 var yPixel = 0;
-                for (var x = arrayX * pieceSizeX; x < arrayX * pieceSizeX + pieceSizeX-leftTooth; x++)
+                for (var x = arrayX * pieceSizeX; x < arrayX * pieceSizeX + pieceSizeX; x++)
                 {
                     // A blank on top clears mask-shaped pixels at the top of the core cell,
                     // leaving the rest of the copied picture.
@@ -347,7 +347,7 @@ namespace Puzzler.Puzzlers
                 var yPixel = 0;
                 // A bottom blank covers the last mask-height rows of the core cell.
                 var sectionToIgnoreY = mUpImage.Size.Y; 
-                for (var x = arrayX * pieceSizeX; x < arrayX * pieceSizeX + pieceSizeX-leftTooth; x++)
+                for (var x = arrayX * pieceSizeX; x < arrayX * pieceSizeX + pieceSizeX; x++)
                 {
                     for (var y = arrayY * pieceSizeY+ upTooth +pieceSizeY - sectionToIgnoreY; y < arrayY * pieceSizeY + upTooth + pieceSizeY; y++)
                     {
@@ -374,7 +374,7 @@ namespace Puzzler.Puzzlers
                 var yPixel = 0;
                 for (var x = arrayX * pieceSizeX + pieceSizeX; x < arrayX * pieceSizeX + pieceSizeX + rightTooth; x++)
                 {
-                    for (var y = arrayY * pieceSizeY; y < arrayY * pieceSizeY + pieceSizeY-upTooth; y++)
+                    for (var y = arrayY * pieceSizeY; y < arrayY * pieceSizeY + pieceSizeY; y++)
                     {
                         if (mRightImage.GetPixel((uint)xPixel, (uint)yPixel) == mPieceColor)
                         {
@@ -456,7 +456,7 @@ namespace Puzzler.Puzzlers
                 var yPixel = 0;
                 for (var x = arrayX * pieceSizeX ; x < arrayX * pieceSizeX + mRightImage.Size.X; x++)
                 {
-                    for (var y = arrayY * pieceSizeY; y < arrayY * pieceSizeY + pieceSizeY -upTooth; y++)
+                    for (var y = arrayY * pieceSizeY; y < arrayY * pieceSizeY + pieceSizeY; y++)
                     {
                         if (mRightImage.GetPixel((uint)xPixel, (uint)yPixel) == mPieceColor)
                         {
@@ -474,7 +474,8 @@ namespace Puzzler.Puzzlers
                 SaveToFile(pixels, $@"D:\Temp\Pieces\{arrayX}_{arrayY}_5", (int)width, (int)height);
 
             // The SFML image built from the pixel array becomes the piece texture.
-            return new Texture(new Image(pixels));
+            using var pieceImage = new Image(pixels);
+            return new Texture(pieceImage);
         }
 
 
@@ -523,6 +524,12 @@ namespace Puzzler.Puzzlers
             var upDownToothSizeX = CalculateToothSize(newJigsawSizeX);
             var leftRightToothSizeY = CalculateToothSize(newJigsawSizeY);
             var upDownToothSizeY = CalculateToothSize(newJigsawSizeY);
+
+            // The masks of an earlier puzzle are released before they are replaced.
+            mUpImage?.Dispose();
+            mDownImage?.Dispose();
+            mRightImage?.Dispose();
+            mLeftImage?.Dispose();
 
             using var upImage = mUp.CopyToImage();
             mUpImage = upImage.Resize(new Vector2u(newJigsawSizeX, leftRightToothSizeY));
