@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Puzzler.Behavior;
 
@@ -8,7 +10,7 @@ namespace Puzzler.Serialization
     {
         public IDraggablePuzzle DeserializeFrom(Stream inputStream)
         {
-            var formatter = new BinaryFormatter();
+            var formatter = new BinaryFormatter { Binder = new PuzzleTypesBinder() };
             return (DraggablePuzzle) formatter.Deserialize(inputStream);
         }
 
@@ -16,6 +18,19 @@ namespace Puzzler.Serialization
         {
             var formatter = new BinaryFormatter();
             formatter.Serialize(outputStream, puzzle);
+        }
+
+        /// <summary>
+        /// Lets the formatter create only the game's own types, never another type that the stream
+        /// names.
+        /// </summary>
+        private class PuzzleTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                return typeof(DraggablePuzzle).Assembly.GetType(typeName)
+                       ?? throw new SerializationException($"{typeName} is not a puzzle type.");
+            }
         }
     }
 }
