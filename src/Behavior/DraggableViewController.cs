@@ -52,9 +52,10 @@ namespace Puzzler.Behavior
 
             if (mIsDragging)
             {
-                // Moving opposite to the mouse makes the content follow the cursor.
+                // Moving opposite to the mouse makes the content follow the cursor; a screen pixel
+                // spans mZoomFactor view units.
                 Vector2i delta = mLastMousePos - Mouse.GetPosition(mWindow);
-                view.Move(new Vector2f(delta.X, delta.Y));
+                view.Move(new Vector2f(delta.X * mZoomFactor, delta.Y * mZoomFactor));
             }
 
             view.Zoom(mZoomFactor);
@@ -100,9 +101,10 @@ namespace Puzzler.Behavior
         // Starts dragging for the controller
         private void StartDragging()
         {
-            Vector2i mousePos = Mouse.GetPosition(mWindow);
+            // Pieces lie in view coordinates, so the mouse is mapped into the view first.
+            Vector2f mousePos = mWindow.MapPixelToCoords(Mouse.GetPosition(mWindow));
             // A press over a draggable piece belongs to the piece, not the view.
-            if (mCurrentPuzzle.IsAbovePiece(mousePos))
+            if (mCurrentPuzzle.IsAbovePiece(new Vector2i((int)mousePos.X, (int)mousePos.Y)))
                 return;
 
             if (mCurrentPuzzle.IsDraggingActive)
