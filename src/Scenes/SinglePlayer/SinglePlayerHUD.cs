@@ -9,8 +9,8 @@ using SimplyCode.SFML.Games.Gui;
 namespace Puzzler.Scenes.SinglePlayer
 {
     /// <summary>
-    /// The in-game overlay. It draws the colour picker and the pause and hint buttons in a view of
-    /// its own, and reports button presses as HudMessage action names.
+    /// The in-game overlay. It draws the colour picker and the exit, pause and hint buttons in a
+    /// view of its own, and reports button presses as HudMessage action names.
     /// </summary>
     public class SinglePlayerHUD : IHud
     {
@@ -107,15 +107,18 @@ namespace Puzzler.Scenes.SinglePlayer
             this.mHintButton.OnPress -= HintButtonPressed;
             this.mHintButton.Dispose();
             this.mHintButton = null;
+
+            this.mHudView.Dispose();
         }
 
         public void Draw(RenderTarget target, RenderStates states)
         {
             // The current view is saved and restored afterwards, so the game's camera is
             // unaffected by drawing the overlay.
-            var lastView = new View(mParentWindow.GetView());
+            using var lastView = new View(mParentWindow.GetView());
             mParentWindow.SetView(this.mHudView);
             target.Draw(this.mBackgroundColorPicker, states);
+            target.Draw(this.mExitButton, states);
             target.Draw(this.mPauseButton, states);
             target.Draw(this.mHintButton, states);
             mParentWindow.SetView(lastView);
@@ -123,9 +126,8 @@ namespace Puzzler.Scenes.SinglePlayer
 
         public void Update(Time timeElapsed)
         {
-            // Only the controls that get drawn are updated, so the exit button never receives
-            // input.
             this.mBackgroundColorPicker.Update(timeElapsed);
+            this.mExitButton.Update(timeElapsed);
             this.mPauseButton.Update(timeElapsed);
             this.mHintButton.Update(timeElapsed);
         }
