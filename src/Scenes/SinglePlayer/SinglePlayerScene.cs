@@ -141,8 +141,8 @@ namespace Puzzler.Scenes.SinglePlayer
         }
 
         /// <summary>
-        /// The controller is kept in a local first because ResetPuzzle sets mViewController to null
-        /// without disposing it.
+        /// ResetPuzzle disposes the controller as well; disposing it twice only unhooks its handler
+        /// again.
         /// </summary>
         public override void Dispose()
         {
@@ -170,12 +170,13 @@ namespace Puzzler.Scenes.SinglePlayer
             {
                 using var pack = BinaryFileSaveLoadArrange.Begin();
 
-                // With no save data a dialog is shown and the method returns, leaving mPuzzle null
-                // after ResetPuzzle.
+                // With no save data a dialog is shown and the game goes back to the select-puzzle
+                // screen, as there is no puzzle to play.
                 if (!pack.CanUnpack())
                 {
                     var font = mResources.GetFont("ARIAL.TTF");
                     MessageDialogWindow.Open(mParentWindow, font, "No save information", "", MessageDialogButtons.Ok);
+                    RaiseOnSceneChangeRequest(new SceneChangeState<SelectPuzzleScene, SinglePlayerScene>());
                     return;
                 }
 
@@ -216,6 +217,10 @@ namespace Puzzler.Scenes.SinglePlayer
             mViewController = new DraggableViewController(mParentWindow, mPuzzle);
             mViewController.Reset();
             mStatistics.StartTime = DateTime.Now;
+            mStatistics.TotalTimeSpent = TimeSpan.Zero;
+            mStatistics.TotalPoints = 0;
+            mStatistics.TotalPiecesMoved = 0;
+            mStatistics.TotalPiecesPlaced = 0;
         }
 
         /// <summary>
@@ -312,7 +317,7 @@ namespace Puzzler.Scenes.SinglePlayer
             var newHeightPieceSize = image.Size.Y / (uint)heightPieces;
             var adjustedWidth = (uint)(newWidthPieceSize * widthPieces);
             var adjustedHeight = (uint)(newHeightPieceSize * heightPieces);
-            Image resizedImage = image.Resize(new Vector2u(adjustedWidth, adjustedHeight));
+            using Image resizedImage = image.Resize(new Vector2u(adjustedWidth, adjustedHeight));
 
             // First make the image transparent.
             for (uint i = 0; i < resizedImage.Size.X; i++)
@@ -394,12 +399,11 @@ namespace Puzzler.Scenes.SinglePlayer
                 });
             }
 
+            // mHasFinished is set before Start, so the task's loop finds it true.
+            mHasFinished = true;
             mGenerateFireworkTask.Start();
             mPuzzleCompleteSound.Play();
             mViewController.Reset();
-            // mHasFinished is set only after Start, so the task's loop can check it before it is
-            // true and end at once.
-            mHasFinished = true;
         }
 
         private void OnPieceComplete(PuzzlePiece piece)
@@ -434,13 +438,22 @@ namespace Puzzler.Scenes.SinglePlayer
 
             if (mTransparentPuzzleImage != null)
             {
+                mTransparentPuzzleImage.Texture.Dispose();
                 mTransparentPuzzleImage.Dispose();
                 mTransparentPuzzleImage = null;
+            }
+
+            if (mTransparentPuzzleFrame != null)
+            {
+                mTransparentPuzzleFrame.Texture.Dispose();
+                mTransparentPuzzleFrame.Dispose();
+                mTransparentPuzzleFrame = null;
             }
 
             if (mViewController != null)
             {
                 mViewController.Reset();
+                mViewController.Dispose();
                 mViewController = null;
             }
 
@@ -450,11 +463,16 @@ namespace Puzzler.Scenes.SinglePlayer
 
         private void AddFireworks()
         {
-            // Adds 25 explosions of 50 particles each at random points within the window.
+            // Adds 25 explosions of 50 particles each at random points within the window. The
+            // firework task calls this too, so mRandom is locked while it is used.
             for (int i = 0; i < 25; i++)
             {
-                var x = mRandom.Next(0, (int)mParentWindow.Size.X);
-                var y = mRandom.Next(0, (int)mParentWindow.Size.Y);
+                int x, y;
+                lock (mRandom)
+                {
+                    x = mRandom.Next(0, (int)mParentWindow.Size.X);
+                    y = mRandom.Next(0, (int)mParentWindow.Size.Y);
+                }
                 mFireworkParticleSystem.AddFireworkExplosion(new FireworkConfig
                 {
                     CenterPosition = new Vector2f(x, y),
