@@ -53,8 +53,9 @@ namespace Puzzler.Graphics
             // Remaining lifetime as a percentage, e.g. 1.5 s of 3 s left gives 50.
             var newBoundPosition = 100 * LifeTime.AsMilliseconds() / mStartLifetime.AsMilliseconds();
 
-            float newScaleX = ((mShape.Scale.X - ScaleTo)/ 100f) *  newBoundPosition;
-            float newScaleY = ((mShape.Scale.Y - ScaleTo)/ 100f) *  newBoundPosition;
+            // The scale runs from 1 at the start down to ScaleTo as the lifetime runs out.
+            float newScaleX = ScaleTo + ((1f - ScaleTo)/ 100f) *  newBoundPosition;
+            float newScaleY = ScaleTo + ((1f - ScaleTo)/ 100f) *  newBoundPosition;
             mShape.Scale = new Vector2f(newScaleX, newScaleY);
 
             // The shape is hidden once lifetime reaches zero, and from then on the lifetime is no
