@@ -86,8 +86,10 @@ namespace Puzzler.Graphics
                 var centerY = mRandom.Next(0, mCurrentPuzzle.Rows);
                 var pieceOnHint = mCurrentPuzzle[centerX, centerY];
                 mPieceLocation.Position = pieceOnHint.Position;
-                var hintX = centerX * pieceOnHint.GlobalLogicalBounds.Width - mDiamatarOfHintShape/2;
-                var hintY = centerY * pieceOnHint.GlobalLogicalBounds.Height - mDiamatarOfHintShape/2;
+                // mDiamatarOfHintShape is the circle's radius, so taking all of it off centres the
+                // circle on this point.
+                var hintX = centerX * pieceOnHint.GlobalLogicalBounds.Width - mDiamatarOfHintShape;
+                var hintY = centerY * pieceOnHint.GlobalLogicalBounds.Height - mDiamatarOfHintShape;
                 mHintingLocation.Position = new Vector2f(hintX, hintY);
 
             }else if (mStart + ShownInterval < mTotalElapsed)

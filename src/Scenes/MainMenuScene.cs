@@ -53,7 +53,7 @@ namespace Puzzler.Scenes
 
 		/// <summary>
 		/// Detaches every handler added in the constructor so the buttons no longer call back into
-		/// this scene.
+		/// this scene, and releases the buttons and the background.
 		/// </summary>
 		public override void Dispose()
 		{
@@ -65,6 +65,12 @@ namespace Puzzler.Scenes
 			mExitButton.OnHover -= OnHoverPlaySound;
 
 			mExitButton.OnPress -= OnExitPressed;
+
+			mPlaySinglePlayerButton.Dispose();
+			mPlayMultiPlayerButton.Dispose();
+			mOptionsButton.Dispose();
+			mExitButton.Dispose();
+			mBackground.Dispose();
 		}
 
 		#endregion

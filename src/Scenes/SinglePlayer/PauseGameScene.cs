@@ -97,7 +97,12 @@ namespace Puzzler.Scenes.SinglePlayer
         }
         public override void Dispose()
         {
-
+            mContinueButton.OnPress -= ContinueButtonPress;
+            mContinueButton.Dispose();
+            mSaveForLaterButton.OnPress -= SaveButtonPressed;
+            mSaveForLaterButton.Dispose();
+            mQuitPuzzleButton.OnPress -= ExitButtonPress;
+            mQuitPuzzleButton.Dispose();
         }
     }
 

@@ -93,6 +93,9 @@ namespace Puzzler.Scenes.SinglePlayer
                     getSpriteImage.OnPress += OnImageSelected;
                     mImages.Add(image, getSpriteImage);
 
+                    // Only the resized copies are kept.
+                    imageTexture.Dispose();
+
                     // Every button is centred on the same spot, so this ends up as the shared
                     // thumbnail top. The title sits 100 above it, and the back button sits 50
                     // below the thumbnail. For example, with a window 600 tall the thumbnail top
@@ -308,6 +311,18 @@ namespace Puzzler.Scenes.SinglePlayer
             this.mTitle = null;
             this.mBackground.Dispose();
             this.mBackground = null;
+            foreach (var button in this.mCategories.Values)
+            {
+                button.OnPress -= CategoryChosenPressed;
+                button.Picture.Texture.Dispose();
+                button.Dispose();
+            }
+            foreach (var button in this.mImages.Values)
+            {
+                button.OnPress -= OnImageSelected;
+                button.Picture.Texture.Dispose();
+                button.Dispose();
+            }
         }
 
         private string BuildTitleForChoosing()

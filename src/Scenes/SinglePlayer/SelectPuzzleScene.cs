@@ -66,8 +66,7 @@ namespace Puzzler.Scenes.SinglePlayer
             };
             this.mButtonReturn.OnPress += ReturnButtonPressed;
             
-            // The background is animated in Update, but Draw clears to a flat colour and never
-            // draws it.
+            // The background is animated in Update and drawn over the flat colour in Draw.
             mBackground = new PuzzleBackground((int)parentWindow.Size.X, (int)parentWindow.Size.Y, resources, 35);
         }
         
@@ -115,6 +114,7 @@ namespace Puzzler.Scenes.SinglePlayer
             // The clear has to happen before the buttons are drawn, otherwise it would wipe them
             // out.
             target.Clear(new Color(251, 216, 255));
+            target.Draw(this.mBackground, states);
             target.Draw(this.mButtonReturn, states);
             target.Draw(this.mButtonGenerateNew, states);
             target.Draw(this.mButtonPickPackaged, states);
@@ -146,6 +146,10 @@ namespace Puzzler.Scenes.SinglePlayer
             this.mButtonGenerateNew.Dispose();
             this.mButtonGenerateNew.OnPress -= AddNewPressed;
             this.mButtonGenerateNew = null;
+            this.mButtonLoadSaved.OnPress -= LoadSavedButtonPressed;
+            this.mButtonLoadSaved.Dispose();
+            this.mButtonLoadSaved = null;
+            this.mBackground.Dispose();
         }
     }
 }

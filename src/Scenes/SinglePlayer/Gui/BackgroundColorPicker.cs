@@ -75,6 +75,11 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
             mBackgroundColorPicker.Dispose();
             mBackgroundColorPicker = null;
             mWindow = null;
+            foreach (var button in mColorsButton)
+            {
+                button.Picture.Texture.Dispose();
+                button.Dispose();
+            }
         }
         public void Draw(RenderTarget target, RenderStates states)
         {
