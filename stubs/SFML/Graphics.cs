@@ -668,5 +668,8 @@ namespace SFML.Graphics
         public void Zoom(float factor) => sfView_zoom(mCPtr, factor);
 
         public void Dispose() => Free(ref mCPtr, sfView_destroy);
+
+        /// <summary>GetView hands out copies that callers drop, so a copy is freed once it is collected.</summary>
+        ~View() => Dispose();
     }
 }
