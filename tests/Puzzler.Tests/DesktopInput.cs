@@ -34,6 +34,14 @@ namespace Puzzler.Tests
             Run("mouseup 1");
         }
 
+        /// <summary>
+        /// Turns the wheel up by the given notches, each of which zooms the play view out by 0.1.
+        /// </summary>
+        public void Scroll(int notches)
+        {
+            Run($"click --repeat {notches} 4");
+        }
+
         public void Type(string text)
         {
             Run($"type --delay 30 \"{text}\"");

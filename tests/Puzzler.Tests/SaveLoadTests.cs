@@ -49,13 +49,7 @@ namespace Puzzler.Tests
             var saved = paused.CurrentPuzzle.CurrentPuzzle;
             var guide = paused.TransparentImage.GetGlobalBounds();
 
-            // Out of the random scatter into the band below the guide: piece (i, j) in cell (2 - i, 2 - j).
-            foreach (var piece in saved)
-            {
-                piece.Position = new Vector2f((2 - piece.Index % 3) * 400, 300 + (2 - piece.Index / 3) * 100);
-                piece.GlobalLogicalBounds.X = piece.Position.X;
-                piece.GlobalLogicalBounds.Y = piece.Position.Y;
-            }
+            TestPuzzleGame.LayOutBelowGuide(saved);
 
             input.Drag(saved[2, 2].Position + PieceCentre, new Vector2f(815, 190) + PieceCentre);
             input.Drag(saved[0, 0].Position + PieceCentre, saved[1, 0].Position + new Vector2f(-390, -8) + PieceCentre);

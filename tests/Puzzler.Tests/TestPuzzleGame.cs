@@ -50,6 +50,20 @@ namespace Puzzler.Tests
             input.Click(CentreOf("Play", playPosition + new Vector2f(-50, 0)));
         }
 
+        /// <summary>
+        /// Lays the scattered pieces of a DEBUG puzzle over a 1200 x 300 picture (guide at the top,
+        /// pieces 400 x 100) in the band below the guide: piece (i, j) in cell (2 - i, 2 - j).
+        /// </summary>
+        public static void LayOutBelowGuide(IPuzzle puzzle)
+        {
+            foreach (var piece in puzzle)
+            {
+                piece.Position = new Vector2f((2 - piece.Index % 3) * 400, 300 + (2 - piece.Index / 3) * 100);
+                piece.GlobalLogicalBounds.X = piece.Position.X;
+                piece.GlobalLogicalBounds.Y = piece.Position.Y;
+            }
+        }
+
         private Vector2f CentreOf(string label, Vector2f position)
         {
             using var text = new Text(label, mGameResources.GetFont("ARIAL.TTF")) { Position = position };
