@@ -25,8 +25,8 @@ namespace Puzzler
             var mainScene = new MainMenuScene(mWindow, mGameResources);
             AddCurrentScene(mainScene);
 
-            var mSinglePlayer = new SinglePlayerScene(this, mWindow, mGameResources);
-            AddScene(mSinglePlayer);
+            var singlePlayer = new SinglePlayerScene(this, mWindow, mGameResources);
+            AddScene(singlePlayer);
 
             var pauseGame = new PauseGameScene(mWindow, mGameResources);
             AddScene(pauseGame);

@@ -12,7 +12,7 @@ namespace Puzzler.Scenes.Menus
     /// </summary>
     public class PuzzleBackground : Drawable, IUpdatable, IDisposable
     {
-        private readonly List<Texture> mSprites;
+        private readonly List<Texture> mTextures;
 
         private RandomFloatingParticles mParticles;
         private readonly Random mRandom = new Random();
@@ -20,7 +20,7 @@ namespace Puzzler.Scenes.Menus
         public PuzzleBackground(int screenWidth, int screenHeight, IGameResources resources, int numOfPieces = 35)
         {
             mParticles = new RandomFloatingParticles(screenWidth, screenHeight);
-            mSprites = new List<Texture>
+            mTextures = new List<Texture>
             {
                 resources.GetTexture("Menu1.png"),
                 resources.GetTexture("Menu2.png"),
@@ -37,19 +37,19 @@ namespace Puzzler.Scenes.Menus
                 var speed = ((mRandom.Next(20, 150) / 10f));
                 // Textures are reused in turn, so with 35 pieces and 5 images each image appears 7
                 // times.
-                var particle = new RotatingParticle(speed, mSprites[i % mSprites.Count]);
+                var particle = new RotatingParticle(speed, mTextures[i % mTextures.Count]);
                 var xPos = mRandom.Next(0, screenWidth);
                 var yPos = mRandom.Next(0, screenHeight);
                 particle.Drawable.Position = new Vector2f(xPos, yPos);
 
                 // Next(0, 100) > 50 holds for 49 of 100 values, so the sign is chosen about
                 // evenly.
-                var d1 = mRandom.Next(0, 100) > 50;
-                var d2 = mRandom.Next(0, 100) > 50;
+                var isNegativeX = mRandom.Next(0, 100) > 50;
+                var isNegativeY = mRandom.Next(0, 100) > 50;
                 // Each velocity component is 50 to 99 in size with a random sign, so no piece
                 // stands still on either axis.
-                var x = (d1 ? -1 : 1) * mRandom.Next(50, 100);
-                var y = (d2 ? -1 : 1) * mRandom.Next(50, 100);
+                var x = (isNegativeX ? -1 : 1) * mRandom.Next(50, 100);
+                var y = (isNegativeY ? -1 : 1) * mRandom.Next(50, 100);
                 particle.Velocity = new Vector2f(x, y);
                 mParticles.Add(particle);
             }
@@ -60,8 +60,8 @@ namespace Puzzler.Scenes.Menus
             mParticles.Dispose();
             mParticles = null;
             // The textures came from the resource store and are disposed here as well.
-            mSprites.ForEach(s => s.Dispose());
-            mSprites.Clear();
+            mTextures.ForEach(s => s.Dispose());
+            mTextures.Clear();
         }
 
         public void Draw(RenderTarget target, RenderStates states)

@@ -90,10 +90,10 @@ namespace Puzzler.Scenes.SinglePlayer
         {
             // Cast without a check, so this scene must only be entered with a PauseSceneState or
             // it throws.
-            var castData = (PauseSceneState)state;
+            var pauseState = (PauseSceneState)state;
 
-            mCurrentPuzzle = castData.CurrentPuzzle;
-            mTransparentImage = castData.TransparentImage;
+            mCurrentPuzzle = pauseState.CurrentPuzzle;
+            mTransparentImage = pauseState.TransparentImage;
         }
         public override void Dispose()
         {

@@ -64,34 +64,34 @@ namespace Puzzler.Scenes.SinglePlayer
             // create buttons for each category that will be saved in order and thumbnails built
             foreach (PrepackagedCategory category in categories)
             {
-                // Despite its name, this turns true once the category's thumbnail button has been
-                // made, so only the first image becomes the category's cover. A category with no
-                // images gets no entry in mCategories.
-                var isFirstImage = false;
+                // This turns true once the category's thumbnail button has been made, so only the
+                // first image becomes the category's cover. A category with no images gets no entry
+                // in mCategories.
+                var hasCover = false;
                 foreach (var image in category)
                 {
                     // Each image's texture is used for both the category cover and the image
                     // button, so the file is only read once per image.
                     var imageTexture = new Texture(image.FullFilePath);
-                    if (!isFirstImage)
+                    if (!hasCover)
                     {
-                        var thumbnailSprite = new SpriteButton(imageTexture.Resize(thumbnailSize), parentWindow)
+                        var categoryButton = new SpriteButton(imageTexture.Resize(thumbnailSize), parentWindow)
                         {
                             Position = new Vector2f((parentWindow.Size.X / 2) - (thumbnailSize.X / 2), (parentWindow.Size.Y / 2) - (thumbnailSize.Y / 2)),
                         };
                         // A category that repeats an existing key makes Add throw, and so does an
                         // image equal to one already added.
-                        mCategories.Add(category, thumbnailSprite);
-                        thumbnailSprite.OnPress += CategoryChosenPressed;
-                        isFirstImage = true;
+                        mCategories.Add(category, categoryButton);
+                        categoryButton.OnPress += CategoryChosenPressed;
+                        hasCover = true;
                     }
 
-                    var getSpriteImage = new SpriteButton(imageTexture.Resize(thumbnailSize), parentWindow)
+                    var imageButton = new SpriteButton(imageTexture.Resize(thumbnailSize), parentWindow)
                     {
                         Position = new Vector2f((parentWindow.Size.X / 2) - (thumbnailSize.X / 2), (parentWindow.Size.Y / 2) - (thumbnailSize.Y / 2)),
                     };
-                    getSpriteImage.OnPress += OnImageSelected;
-                    mImages.Add(image, getSpriteImage);
+                    imageButton.OnPress += OnImageSelected;
+                    mImages.Add(image, imageButton);
 
                     // Only the resized copies are kept.
                     imageTexture.Dispose();
@@ -100,7 +100,7 @@ namespace Puzzler.Scenes.SinglePlayer
                     // thumbnail top. The title sits 100 above it, and the back button sits 50
                     // below the thumbnail. For example, with a window 600 tall the thumbnail top
                     // is 600/2 - 250/2 = 175.
-                    currentYPosition = getSpriteImage.Position.Y;
+                    currentYPosition = imageButton.Position.Y;
                 }
             }
 

@@ -34,7 +34,7 @@ namespace Puzzler.Scenes.SinglePlayer
             this.mParentWindow = parentWindow;
             this.mResources = resources;
 
-            var backUpdateButton = resources.GetFont(GraphicsConfig.FontName);
+            var font = resources.GetFont(GraphicsConfig.FontName);
 
             var textureGenerateButton = resources.GetTexture("buttonGenerateNew.png");
             this.mButtonGenerateNew = new SpriteButton(textureGenerateButton, parentWindow)

@@ -97,9 +97,9 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
             {
                 var offset = mMoveVelocity * timeElapsed.AsSeconds();
                 mBackgroundColorPicker.Position -= offset;
-                foreach (var mColorsButton in mColorsButton)
+                foreach (var button in mColorsButton)
                 {
-                    mColorsButton.Position -= offset;
+                    button.Position -= offset;
                 }
                 if (mBackgroundColorPicker.Position.Y <= mWindow.Size.Y - mBackgroundColorPicker.Texture.Size.Y)
                 {
@@ -118,9 +118,9 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
             {
                 var offset = mMoveVelocity * timeElapsed.AsSeconds();
                 mBackgroundColorPicker.Position += offset;
-                foreach (var mColorsButton in mColorsButton)
+                foreach (var button in mColorsButton)
                 {
-                    mColorsButton.Position += offset;
+                    button.Position += offset;
                 }
                 var y = mBackgroundColorPicker.Texture.Size.Y / 5;
                 if (mBackgroundColorPicker.Position.Y >= mWindow.Size.Y- y)

@@ -15,7 +15,7 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
         private readonly Text mTimeText;
         private readonly Text mPieceMovedText;
         private readonly Text mPiecePlacedText;
-        private readonly Text mTotalPoints;
+        private readonly Text mTotalPointsText;
         private readonly PuzzleStatistics mStats;
 
         public StatisticsDisplayGui(PuzzleStatistics stats, Font fontToUse, Color color, Color outline)
@@ -27,7 +27,7 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
             mTimeText = new Text($"Total Time: {stats.TotalTimeSpent}", fontToUse) { FillColor = color, OutlineColor = outline };
             mPieceMovedText = new Text($"Pieces Moved: {stats.TotalPiecesMoved}", fontToUse) { FillColor = color, OutlineColor = outline };
             mPiecePlacedText = new Text($"Pieces Placed: {stats.TotalPiecesPlaced}", fontToUse) { FillColor = color, OutlineColor = outline };
-            mTotalPoints = new Text($"Total Points: {stats.TotalPoints}", fontToUse) { FillColor = color, OutlineColor = outline };
+            mTotalPointsText = new Text($"Total Points: {stats.TotalPoints}", fontToUse) { FillColor = color, OutlineColor = outline };
         }
 
         public Vector2f Position
@@ -40,7 +40,7 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
                 mTimeText.Position = new Vector2f(value.X, value.Y + 100);
                 mPieceMovedText.Position = new Vector2f(value.X, value.Y + 200);
                 mPiecePlacedText.Position = new Vector2f(value.X, value.Y + 300);
-                mTotalPoints.Position = new Vector2f(value.X, value.Y + 400);
+                mTotalPointsText.Position = new Vector2f(value.X, value.Y + 400);
             }
         }
         
@@ -56,7 +56,7 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
             target.Draw(mTimeText, states);
             target.Draw(mPieceMovedText, states);
             target.Draw(mPiecePlacedText, states);
-            target.Draw(mTotalPoints, states);
+            target.Draw(mTotalPointsText, states);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
             mTimeText.DisplayedString = $"Total Time: {mStats.TotalTimeSpent}";
             mPieceMovedText.DisplayedString =$"Pieces Moved: {mStats.TotalPiecesMoved}";
             mPiecePlacedText.DisplayedString = $"Pieces Placed: {mStats.TotalPiecesPlaced}";
-            mTotalPoints.DisplayedString = $"Total Points: {mStats.TotalPoints}";
+            mTotalPointsText.DisplayedString = $"Total Points: {mStats.TotalPoints}";
         }
 
         public void Dispose()
@@ -78,7 +78,7 @@ namespace Puzzler.Scenes.SinglePlayer.Gui
             mTimeText.Dispose();
             mPieceMovedText.Dispose();
             mPiecePlacedText.Dispose();
-            mTotalPoints.Dispose();
+            mTotalPointsText.Dispose();
         }
     }
 }
