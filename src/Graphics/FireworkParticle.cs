@@ -51,11 +51,11 @@ namespace Puzzler.Graphics
         {
             mShape.Position += Velocity * timeElapsed.AsSeconds();
             // Remaining lifetime as a percentage, e.g. 1.5 s of 3 s left gives 50.
-            var newBoundPosition = 100 * LifeTime.AsMilliseconds() / mStartLifetime.AsMilliseconds();
+            var remainingPercent = 100 * LifeTime.AsMilliseconds() / mStartLifetime.AsMilliseconds();
 
             // The scale runs from 1 at the start down to ScaleTo as the lifetime runs out.
-            float newScaleX = ScaleTo + ((1f - ScaleTo)/ 100f) *  newBoundPosition;
-            float newScaleY = ScaleTo + ((1f - ScaleTo)/ 100f) *  newBoundPosition;
+            float newScaleX = ScaleTo + ((1f - ScaleTo)/ 100f) *  remainingPercent;
+            float newScaleY = ScaleTo + ((1f - ScaleTo)/ 100f) *  remainingPercent;
             mShape.Scale = new Vector2f(newScaleX, newScaleY);
 
             // The shape is hidden once lifetime reaches zero, and from then on the lifetime is no

@@ -53,15 +53,15 @@ namespace Puzzler.Graphics
                         numberOfExplosionParticles = 60;
                     }
                     // Burst speed in units per second, 90 to 159.
-                    int scale = mRandom.Next(90, 160);
+                    int speed = mRandom.Next(90, 160);
                     // Angle step in degrees, e.g. 60 particles gives 6; it is turned into radians
                     // for Math.Cos and Math.Sin.
                     int angle = 360 / numberOfExplosionParticles;
 
                     for (int i = 1; i < numberOfExplosionParticles + 1; i++)
                     {
-                        var directionX = scale * Math.Cos(i * angle * Math.PI / 180);
-                        var directionY = scale * Math.Sin(i * angle * Math.PI / 180);
+                        var directionX = speed * Math.Cos(i * angle * Math.PI / 180);
+                        var directionY = speed * Math.Sin(i * angle * Math.PI / 180);
                         var particleSize = mRandom.Next(5, 20);
 
                         // Every particle lives 3 seconds.

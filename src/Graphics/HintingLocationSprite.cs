@@ -14,7 +14,7 @@ namespace Puzzler.Graphics
         private readonly RectangleShape mPieceLocation;
         private readonly CircleShape mHintingLocation;
         private bool mIsShown;
-        private readonly float mDiamatarOfHintShape ;
+        private readonly float mHintRadius;
         private readonly IPuzzle mCurrentPuzzle;
 
         public bool IsActive
@@ -43,9 +43,9 @@ namespace Puzzler.Graphics
             mCurrentPuzzle = puzzle;
             // The radius grows with the puzzle width: 20 percent of piece width times pieces
             // across.
-            var actualRadiusX = (float) (pieceSize.X*totalXPieces);
-            mDiamatarOfHintShape = actualRadiusX*0.2f;
-            mHintingLocation = new CircleShape(mDiamatarOfHintShape, 360)
+            var puzzleWidth = pieceSize.X*totalXPieces;
+            mHintRadius = puzzleWidth*0.2f;
+            mHintingLocation = new CircleShape(mHintRadius, 360)
             {
                 Position = exactPosition,
                 FillColor = new Color(255, 0, 0, 125),
@@ -82,14 +82,13 @@ namespace Puzzler.Graphics
             {
                 mStart = timeElapsed;
                 //Find a piece on which to show the hint
-                var centerX = mRandom.Next(0, mCurrentPuzzle.Columns);
-                var centerY = mRandom.Next(0, mCurrentPuzzle.Rows);
-                var pieceOnHint = mCurrentPuzzle[centerX, centerY];
+                var column = mRandom.Next(0, mCurrentPuzzle.Columns);
+                var row = mRandom.Next(0, mCurrentPuzzle.Rows);
+                var pieceOnHint = mCurrentPuzzle[column, row];
                 mPieceLocation.Position = pieceOnHint.Position;
-                // mDiamatarOfHintShape is the circle's radius, so taking all of it off centres the
-                // circle on this point.
-                var hintX = centerX * pieceOnHint.GlobalLogicalBounds.Width - mDiamatarOfHintShape;
-                var hintY = centerY * pieceOnHint.GlobalLogicalBounds.Height - mDiamatarOfHintShape;
+                // Taking the whole radius off centres the circle on this point.
+                var hintX = column * pieceOnHint.GlobalLogicalBounds.Width - mHintRadius;
+                var hintY = row * pieceOnHint.GlobalLogicalBounds.Height - mHintRadius;
                 mHintingLocation.Position = new Vector2f(hintX, hintY);
 
             }else if (mStart + ShownInterval < mTotalElapsed)
