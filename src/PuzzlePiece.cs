@@ -99,7 +99,7 @@ namespace Puzzler
             GlobalLogicalBounds.X = Position.X + BoundsPosition.X;
             GlobalLogicalBounds.Y = Position.Y + BoundsPosition.Y;
 
-            UpdatwSpawnerParticleEffectPosition();
+            UpdateSpawnerParticleEffectPosition();
             target.Draw(mUnderlying, states);
 
             if (GlobalConfig.ShowDebug)
@@ -161,10 +161,10 @@ namespace Puzzler
             mSpawnerParticleEffect.Move = TimeSpan.FromMilliseconds(globalBounds.Height * 1.2f);
             mSpawnerParticleEffect.Velocity = new Vector2f(0, -150);
 
-            UpdatwSpawnerParticleEffectPosition();
+            UpdateSpawnerParticleEffectPosition();
         }
 
-        private void UpdatwSpawnerParticleEffectPosition()
+        private void UpdateSpawnerParticleEffectPosition()
         {
             mSpawnerParticleEffect.SpawnPoint = new Vector2f(GlobalLogicalBounds.X + GlobalLogicalBounds.Width / 2f,
                 GlobalLogicalBounds.Y + GlobalLogicalBounds.Height / 2f);

@@ -34,12 +34,12 @@ namespace Puzzler
             float targetYMin = Math.Min(rect.Y, rect.Y + rect.Height);
             float targetYMax = Math.Max(rect.Y, rect.Y + rect.Height);
 
-            float ix = Math.Max(xMin, targetXMin);
-            float iy = Math.Max(yMin, targetYMin);
-            float xx = Math.Min(xMax, targetXMax);
-            float xy = Math.Min(yMax, targetYMax);
+            float interLeft = Math.Max(xMin, targetXMin);
+            float interTop = Math.Max(yMin, targetYMin);
+            float interRight = Math.Min(xMax, targetXMax);
+            float interBottom = Math.Min(yMax, targetYMax);
 
-            if (ix < xx && iy < xy)
+            if (interLeft < interRight && interTop < interBottom)
                 return true;
 
             return false;
@@ -57,12 +57,12 @@ namespace Puzzler
             float targetYMin = Math.Min(rect.Top, rect.Top + rect.Height);
             float targetYMax = Math.Max(rect.Top, rect.Top + rect.Height);
 
-            float ix = Math.Max(xMin, targetXMin);
-            float iy = Math.Max(yMin, targetYMin);
-            float xx = Math.Min(xMax, targetXMax);
-            float xy = Math.Min(yMax, targetYMax);
+            float interLeft = Math.Max(xMin, targetXMin);
+            float interTop = Math.Max(yMin, targetYMin);
+            float interRight = Math.Min(xMax, targetXMax);
+            float interBottom = Math.Min(yMax, targetYMax);
 
-            if (ix < xx && iy < xy)
+            if (interLeft < interRight && interTop < interBottom)
                 return true;
 
             return false;

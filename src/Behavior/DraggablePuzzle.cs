@@ -619,7 +619,7 @@ namespace Puzzler.Behavior
 
             System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
 
-            int dragCount = 0;
+            int placedCount = 0;
 
             // Same column then row order as the constructor, so each saved drag flag lines up with
             // its piece.
@@ -652,7 +652,7 @@ namespace Puzzler.Behavior
                     DragablePuzzlePiece dragablePiece = new DragablePuzzlePiece(mParentWindow, piece);
                     dragablePiece.IsDraggingActive = dragActive;
 
-                    if(!dragActive) dragCount++;
+                    if(!dragActive) placedCount++;
 
                     // Subscribe to drag events for each idividual piece.
                     dragablePiece.OnDragStart += DraggablePieceOnDragStart;
@@ -664,7 +664,7 @@ namespace Puzzler.Behavior
 
             // A piece saved with drag disabled was already placed, so it is not counted as
             // remaining.
-            mRemainingPieces = mPuzzle.Rows * mPuzzle.Columns - dragCount;
+            mRemainingPieces = mPuzzle.Rows * mPuzzle.Columns - placedCount;
 
             // Deserialize groups
             int totalGroups = reader.ReadInt32();
