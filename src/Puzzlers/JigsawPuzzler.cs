@@ -53,8 +53,8 @@ namespace Puzzler.Puzzlers
             // becomes 2000x1500 and pieces keep enough pixels.
             if (options.TotalPieces>999 && options.TotalPieces<3999)
             {
-                var newWidth = (float)originalImage.Size.X * 2.5f;
-                var newHeight = (float) originalImage.Size.Y * 2.5f;
+                var newWidth = originalImage.Size.X * 2.5f;
+                var newHeight = originalImage.Size.Y * 2.5f;
                 var resizedImage = 
                     originalImage.Resize(
                         new Vector2u((uint)newWidth,
@@ -64,8 +64,8 @@ namespace Puzzler.Puzzlers
             }
             else if (options.TotalPieces >= 3999)
             {
-                var newWidth = (float)originalImage.Size.X * 4.5f;
-                var newHeight = (float)originalImage.Size.Y * 4.5f;
+                var newWidth = originalImage.Size.X * 4.5f;
+                var newHeight = originalImage.Size.Y * 4.5f;
                 var resizedImage =
                     originalImage.Resize(
                         new Vector2u((uint)newWidth,
@@ -157,17 +157,17 @@ namespace Puzzler.Puzzlers
 
             var isLeftMost = x == 0;
             var isRightMost = x == options.WidthPieces - 1;
-            var isUpAxis = y == 0;
+            var isTop = y == 0;
             var isBottom = y == options.HeightPieces - 1;
 
             // Border sides are always flat; inner sides start random.
-            actualPiece.Up = GenerateType(isUpAxis);
+            actualPiece.Up = GenerateType(isTop);
             actualPiece.Down = GenerateType(isBottom);
             actualPiece.Right = GenerateType(isRightMost);
             actualPiece.Left = GenerateType(isLeftMost);
 
             //top
-            if (!isUpAxis && y - 1 >= 0)
+            if (!isTop && y - 1 >= 0)
             {
                 var upNeighbour = puzzle[x, y - 1];
                 if (upNeighbour.Down != JigsawType.NotSet)
@@ -235,10 +235,10 @@ namespace Puzzler.Puzzlers
             var pieceSizeY = fullImage.Size.Y / (uint)options.HeightPieces;
 
             //calculate the buffer to the pixels of the image
-            var leftTooth = (uint)(piece.Left == JigsawType.Out ? CalculateToothSize(pieceSizeX) : 0);
-            var rightTooth = (uint)(piece.Right == JigsawType.Out ? CalculateToothSize(pieceSizeX) : 0);
-            var upTooth = (uint)(piece.Up == JigsawType.Out ? CalculateToothSize(pieceSizeY) : 0);
-            var downTooth = (uint)(piece.Down == JigsawType.Out ? CalculateToothSize(pieceSizeY) : 0);
+            var leftTooth = piece.Left == JigsawType.Out ? CalculateToothSize(pieceSizeX) : 0;
+            var rightTooth = piece.Right == JigsawType.Out ? CalculateToothSize(pieceSizeX) : 0;
+            var upTooth = piece.Up == JigsawType.Out ? CalculateToothSize(pieceSizeY) : 0;
+            var downTooth = piece.Down == JigsawType.Out ? CalculateToothSize(pieceSizeY) : 0;
 
 
             // With a 100x80 cell and tabs left and up at 20 percent, the texture is 120x96.
@@ -277,7 +277,7 @@ namespace Puzzler.Puzzlers
                         }
                         else
                         {
-                            pixels[xPixel + leftTooth, yPixel] = new Color(0, 0, 0, 0);
+                            pixels[xPixel + leftTooth, yPixel] = Color.Transparent;
                         }
                         yPixel++;
                     }
@@ -299,7 +299,7 @@ namespace Puzzler.Puzzlers
                     {
                         if (mDownImage.GetPixel((uint)xPixel, (uint)yPixel) == mPieceColor)
                         {
-                            pixels[xPixel + leftTooth, yPixel] = new Color(0, 0, 0, 0);
+                            pixels[xPixel + leftTooth, yPixel] = Color.Transparent;
                         }
 
                         yPixel++;
@@ -331,7 +331,7 @@ namespace Puzzler.Puzzlers
                         }
                         else
                         {
-                            pixels[xPixel + leftTooth, upTooth + pieceSizeY + yPixel] = new Color(0, 0, 0, 0);
+                            pixels[xPixel + leftTooth, upTooth + pieceSizeY + yPixel] = Color.Transparent;
                         }
                         yPixel++;
                     }
@@ -354,7 +354,7 @@ namespace Puzzler.Puzzlers
                         if (mUpImage.GetPixel((uint) xPixel, (uint)yPixel) == mPieceColor)
                         {
                             pixels[leftTooth + xPixel, pieceSizeY + upTooth - sectionToIgnoreY + yPixel] =
-                                new Color(0, 0, 0, 0);
+                                Color.Transparent;
                         }
 
                         yPixel++;
@@ -383,7 +383,7 @@ namespace Puzzler.Puzzlers
                         }
                         else
                         {
-                            pixels[pieceSizeX + leftTooth + xPixel, yPixel + upTooth] = new Color(0, 0, 0, 0);
+                            pixels[pieceSizeX + leftTooth + xPixel, yPixel + upTooth] = Color.Transparent;
                         }
                         yPixel++;
                     }
@@ -440,7 +440,7 @@ namespace Puzzler.Puzzlers
                         }
                         else
                         {
-                            pixels[xPixel, yPixel + upTooth] = new Color(0, 0, 0, 0);
+                            pixels[xPixel, yPixel + upTooth] = Color.Transparent;
                         }
                         yPixel++;
                     }
@@ -486,16 +486,16 @@ namespace Puzzler.Puzzlers
         /// </summary>
         private Rectangle AdjustBoundsForToothes(JigsawPiece piece, uint newWidth, uint newHeight, float imageScaleToView)
         {
-            uint leftAdjust = (uint) (piece.Left == JigsawType.Out ? mLeftImage.Size.X : 0);
-            uint rightAdjust = (uint) (piece.Right == JigsawType.Out ? mRightImage.Size.X : 0);
-            uint upAdjust = (uint) (piece.Up == JigsawType.Out ? mUpImage.Size.Y : 0);
-            uint downAdjust = (uint)(piece.Down == JigsawType.Out ? mDownImage.Size.Y : 0);
+            uint leftAdjust = piece.Left == JigsawType.Out ? mLeftImage.Size.X : 0;
+            uint rightAdjust = piece.Right == JigsawType.Out ? mRightImage.Size.X : 0;
+            uint upAdjust = piece.Up == JigsawType.Out ? mUpImage.Size.Y : 0;
+            uint downAdjust = piece.Down == JigsawType.Out ? mDownImage.Size.Y : 0;
             var bounds = new Rectangle
             {
                 X = piece.Position.X+leftAdjust/imageScaleToView,
                 Y = piece.Position.Y+upAdjust/imageScaleToView,
-                Width =(float) newWidth/imageScaleToView,
-                Height = (float) newHeight/imageScaleToView
+                Width = newWidth/imageScaleToView,
+                Height = newHeight/imageScaleToView
             };
             // Offset of the core cell inside the sprite, in view units, for positioning the piece.
             piece.BoundsPosition = new Vector2f(leftAdjust / imageScaleToView, upAdjust / imageScaleToView);
@@ -521,8 +521,6 @@ namespace Puzzler.Puzzlers
         private void GenerateToothImages(uint newJigsawSizeX, uint newJigsawSizeY)
         {
             var leftRightToothSizeX = CalculateToothSize(newJigsawSizeX);
-            var upDownToothSizeX = CalculateToothSize(newJigsawSizeX);
-            var leftRightToothSizeY = CalculateToothSize(newJigsawSizeY);
             var upDownToothSizeY = CalculateToothSize(newJigsawSizeY);
 
             // The masks of an earlier puzzle are released before they are replaced.
@@ -532,13 +530,13 @@ namespace Puzzler.Puzzlers
             mLeftImage?.Dispose();
 
             using var upImage = mUp.CopyToImage();
-            mUpImage = upImage.Resize(new Vector2u(newJigsawSizeX, leftRightToothSizeY));
+            mUpImage = upImage.Resize(new Vector2u(newJigsawSizeX, upDownToothSizeY));
 
             using var downImage = mDown.CopyToImage();
             mDownImage = downImage.Resize(new Vector2u(newJigsawSizeX, upDownToothSizeY));
 
             using var rightImage = mRight.CopyToImage();
-            mRightImage = rightImage.Resize(new Vector2u(upDownToothSizeX, newJigsawSizeY));
+            mRightImage = rightImage.Resize(new Vector2u(leftRightToothSizeX, newJigsawSizeY));
 
             using var leftImage = mLeft.CopyToImage();
             mLeftImage = leftImage.Resize(new Vector2u(leftRightToothSizeX, newJigsawSizeY));
