@@ -98,7 +98,7 @@ namespace Puzzler.Scenes
 			mOnPressSound.Play();
 			Dispose();
 			// Exit code 0 ends the whole process, not just this scene.
-			global::System.Environment.Exit(0);
+			System.Environment.Exit(0);
 		}
 
 		#endregion

@@ -31,9 +31,7 @@ namespace Puzzler.Scenes.SinglePlayer
             
             mContinueButton.OnPress += ContinueButtonPress;
 
-            // The field is assigned twice in one statement; the result is the same as a single
-            // assignment.
-            mSaveForLaterButton = mSaveForLaterButton = ControlFactory.CreateSpriteButtonCentered(parentWindow, resources, "ButtonSave.png", 300);
+            mSaveForLaterButton = ControlFactory.CreateSpriteButtonCentered(parentWindow, resources, "ButtonSave.png", 300);
             mSaveForLaterButton.OnPress += SaveButtonPressed;
             
             mQuitPuzzleButton = ControlFactory.CreateSpriteButtonCentered(parentWindow, resources, "ButtonExit.png", 450);

@@ -25,7 +25,6 @@ namespace Puzzler.Scenes.SinglePlayer
         public SinglePlayerHUD(IRenderedGame render, RenderWindow parentWindow, IGameResources resources)
         {
             this.mParentWindow = parentWindow;
-            this.mParentWindow = parentWindow;
             this.mBackgroundColorPicker = new BackgroundColorPicker(render, parentWindow, resources);
             // This takes a copy of the window's view at construction time, so the overlay stays
             // fixed on screen even when the game view pans or zooms later.

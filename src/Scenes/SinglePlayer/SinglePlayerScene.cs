@@ -202,9 +202,8 @@ namespace Puzzler.Scenes.SinglePlayer
                 // The hint size is taken from the first piece, scaled, on the assumption that
                 // every piece has the same size.
                 var sample = mPuzzle.CurrentPuzzle[0, 0];
-                var width1 = mPuzzle.CurrentPuzzle.Columns;
                 mHintingLocation = new HintingLocationSprite(mPuzzle.CurrentPuzzle, new Vector2f(0, 0),
-                    new Vector2f(sample.Width * sample.Scale.X, sample.Height * sample.Scale.Y), width1);
+                    new Vector2f(sample.Width * sample.Scale.X, sample.Height * sample.Scale.Y), mPuzzle.CurrentPuzzle.Columns);
             }
             else
             {
