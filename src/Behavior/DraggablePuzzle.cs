@@ -397,10 +397,7 @@ namespace Puzzler.Behavior
                 if (other.Value == pieceThatDropped)
                     continue;
 
-                var currentPosCheck = CalculateCorrectPosition(other.Value, neightbors, percentMargin);                
-
-                FloatRect rectanglePos = currentPosCheck.pos;
-                bool isNone = currentPosCheck.isNone;
+                var (rectanglePos, isNone) = CalculateCorrectPosition(other.Value, neightbors, percentMargin);
 
                 if (isNone)                
                     continue;                
@@ -446,9 +443,7 @@ namespace Puzzler.Behavior
                 {
                     // The dropped piece moves, and the rest of its group is shifted by the same
                     // amount to keep its shape.
-                    var distance = AlignPieceTo(other.Value, pieceThatDropped);
-                    float deltaX = distance.diffX;
-                    float deltaY = distance.diffY;
+                    var (deltaX, deltaY) = AlignPieceTo(other.Value, pieceThatDropped);
 
                     foreach(DragablePuzzlePiece piece in currentGroup)
                     {
@@ -466,9 +461,7 @@ namespace Puzzler.Behavior
                 }
                 else
                 {
-                    var distance = AlignPieceTo(other.Value, pieceThatDropped);
-                    float deltaX = distance.diffX;
-                    float deltaY = distance.diffY;
+                    var (deltaX, deltaY) = AlignPieceTo(other.Value, pieceThatDropped);
 
                     foreach(DragablePuzzlePiece piece in currentGroup)
                     {

@@ -152,8 +152,7 @@ namespace Puzzler.Scenes.SinglePlayer
         {
             // Going back resets the image index to the start of the current category, so the next
             // time a category is opened it begins at that category's first image.
-            var beginningIndex = GetBeginningIndexCurrentImage();
-            mCurrentImageIndex = beginningIndex;
+            mCurrentImageIndex = GetBeginningIndexCurrentImage();
             mChoosingCategory = true;
             mChoosingImage = false;
             this.mTitle.DisplayedString = this.BuildTitleForChoosing();
@@ -216,8 +215,7 @@ namespace Puzzler.Scenes.SinglePlayer
             this.mTitle.CenterX(this.mTitle.GetGlobalBounds(), this.mParentWindow);
             // The image index has to be recomputed here, because the category index may have
             // changed while the image index still points inside the previously opened category.
-            var beginningIndex = GetBeginningIndexCurrentImage();
-            mCurrentImageIndex = beginningIndex;
+            mCurrentImageIndex = GetBeginningIndexCurrentImage();
         }
 
         private void ReturnToPreviousMenuPressed()
